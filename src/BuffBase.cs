@@ -16,7 +16,7 @@ public class BuffBase
 {
 	[Description("ID")]
 	[ProtoMember(1)]
-	public uint ID;
+	public int ID;
 	[Description("技能ID")]
 	[ProtoMember(2)]
 	public uint SkillID;
@@ -31,7 +31,34 @@ public class BuffBase
 	public double Percent;
 	[Description("计时间隔")]
 	[ProtoMember(6)]
-	public double Time;
+	public int Time;
+	[Description("属性效果")]
+	[ProtoMember(7)]
+	public string AttribEffect;
+	[Description("间隔(毫秒)")]
+	[ProtoMember(8)]
+	public int Delta;
+	[Description("倍数")]
+	[ProtoMember(9)]
+	public int Multipy;
+	[Description("增加值")]
+	[ProtoMember(10)]
+	public int Add;
+	[Description("开始特效")]
+	[ProtoMember(11)]
+	public string Effect;
+	[Description("持续特效")]
+	[ProtoMember(12)]
+	public string KeepEffect;
+	[Description("结束特效")]
+	[ProtoMember(13)]
+	public string EndEffect;
+	[Description("音效")]
+	[ProtoMember(14)]
+	public string Sound;
+	[Description("描述")]
+	[ProtoMember(15)]
+	public string Desc;
 	public BuffBase()
 	{
 	}
@@ -41,7 +68,7 @@ public class BuffBaseManager : TableManager<BuffBase,BuffBaseManager>
 {
 	public BuffBaseManager () {}
 	/// <summary>
-	/// The uint ID widens to long without loss, so each uint value gives its own key.
+	/// The int ID widens to long without loss, so each ID gives its own key.
 	/// </summary>
 	public override long Key(BuffBase item){return item.ID;}
 

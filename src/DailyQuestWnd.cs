@@ -162,30 +162,7 @@ public class DailyQuestWnd : BaseWindow
 
             if (rewardBase != null)
             {
-                if (rewardBase.Diamond > 0)
-                {
-                    ItemControl itemControl = clone.transform.GetComponent<ItemControl>("ItemGrid/ItemControl");
-                    itemControl.Gem = rewardBase.Diamond;
-
-                    continue;
-                }
-
-                string[] array = rewardBase.Reward.Split('|');
-
-                foreach (string id in array)
-                {
-                    if (id == "0")
-                    {
-                        continue;
-                    }
-
-                    GameObject reward = NGUITools.AddChild(itemGrid.gameObject, itemReqard.gameObject);
-
-                    NGUITools.SetActive(reward, true);
-
-                    UITexture iconUnit = reward.transform.GetComponent<UITexture>("IconUnit");
-                    iconUnit.mainTexture = Singleton<ResourcesManager>.Instance.Load<Texture>("RoundIcon/" + Singleton<UnitBaseManager>.Instance.GetItem(int.Parse(id)).IconName);
-                }
+                UIHelper.AddRewardItems(rewardBase, itemGrid, itemReqard, false);
             }
         }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Storm.Log;
 using UnityStandardAssets.ImageEffects;
 using System.Collections.Generic;
 using System;

@@ -1,5 +1,3 @@
-using Protocol;
-using Protocol.Msg;
 using System;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol.Constant;
 
 public class FightRewardWnd : BaseWindow
 {

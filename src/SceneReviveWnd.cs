@@ -1,5 +1,3 @@
-using Protocol;
-using Protocol.Constant;
 using UnityEngine;
 
 /// <summary>

@@ -1,0 +1,7 @@
+/// <summary>
+/// 发行渠道
+/// </summary>
+public enum EChannel
+{
+    GOOGLE_PLAY
+}

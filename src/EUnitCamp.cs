@@ -1,0 +1,7 @@
+/// <summary>
+/// 单位阵营
+/// </summary>
+public enum EUnitCamp
+{
+    FRIEND
+}

@@ -1,0 +1,186 @@
+// Replacement for NGUI's input components (UIButton, UIButtonMessage, UIEventListener, UIForwardEvents,
+// UIToggle, UIPlayTween): they react to the "OnClick" / "OnPress" messages the engine sends to a clicked
+// object, as the game's handlers expect. Written from the game's calls.
+using UnityEngine;
+
+/// <summary>A button; whether it can be clicked is the enabled state of its object's collider.</summary>
+public class UIButton : MonoBehaviour
+{
+    public Color defaultColor = Color.white;
+
+    public bool isEnabled
+    {
+        get
+        {
+            Collider col = GetComponent<Collider>();
+            return col != null && col.enabled;
+        }
+        set
+        {
+            Collider col = GetComponent<Collider>();
+            if (col != null)
+                col.enabled = value;
+        }
+    }
+}
+
+/// <summary>On click, sends functionName(this object) to the target (own object when none).</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+    public bool includeChildren;
+
+    void OnClick()
+    {
+        if (!enabled || string.IsNullOrEmpty(functionName))
+            return;
+        GameObject go = target != null ? target : gameObject;
+        if (includeChildren)
+            go.BroadcastMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+        else
+            go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+    }
+}
+
+/// <summary>Delegates called when its object is clicked or pressed.</summary>
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+
+    public VoidDelegate onClick;
+    public BoolDelegate onPress;
+
+    /// <summary>The listener of the object, added when it has none.</summary>
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        if (listener == null)
+            listener = go.AddComponent<UIEventListener>();
+        return listener;
+    }
+
+    void OnClick()
+    {
+        if (enabled && onClick != null)
+            onClick(gameObject);
+    }
+
+    void OnPress(bool isPressed)
+    {
+        if (enabled && onPress != null)
+            onPress(gameObject, isPressed);
+    }
+}
+
+/// <summary>Passes the chosen input messages on to the target object.</summary>
+public class UIForwardEvents : MonoBehaviour
+{
+    public GameObject target;
+    public bool onClick;
+    public bool onPress;
+    public bool onDrag;
+
+    void OnClick()
+    {
+        if (enabled && onClick && target != null)
+            target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    void OnPress(bool isPressed)
+    {
+        if (enabled && onPress && target != null)
+            target.SendMessage("OnPress", isPressed, SendMessageOptions.DontRequireReceiver);
+    }
+
+    void OnDrag(Vector2 delta)
+    {
+        if (enabled && onDrag && target != null)
+            target.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+    }
+}
+
+/// <summary>
+/// A check box or, with a group number, one of a set of options: turning one on turns the others of
+/// its group (active, under the same root) off. A click flips it, or turns it on when in a group.
+/// Shows "toggle on" / "toggle off".
+/// </summary>
+public class UIToggle : MonoBehaviour, IShowable
+{
+    public int group;
+    public bool startsActive;
+    private bool mValue;
+
+    public bool value
+    {
+        get { return mValue; }
+        set
+        {
+            if (mValue == value)
+                return;
+            mValue = value;
+            if (value && group != 0)
+            {
+                Transform root = transform;
+                while (root.parent != null)
+                    root = root.parent;
+                foreach (UIToggle other in root.GetComponentsInChildren<UIToggle>(false))
+                {
+                    if (other != this && other.group == group && other.mValue)
+                        other.value = false;
+                }
+            }
+        }
+    }
+
+    void Awake()
+    {
+        if (startsActive)
+            value = true;
+    }
+
+    void OnClick()
+    {
+        if (!enabled)
+            return;
+        if (group != 0)
+            value = true;
+        else
+            value = !value;
+    }
+
+    public string Show()
+    {
+        return mValue ? "toggle on" : "toggle off";
+    }
+}
+
+/// <summary>Plays the tweeners of its target (own object when none), forward or in reverse; a click plays forward.</summary>
+public class UIPlayTween : MonoBehaviour
+{
+    public GameObject tweenTarget;
+    public int tweenGroup;
+    public bool includeChildren;
+
+    public void Play(bool forward)
+    {
+        GameObject go = tweenTarget != null ? tweenTarget : gameObject;
+        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.GetComponents<UITweener>();
+        foreach (UITweener tween in tweens)
+        {
+            if (tween.tweenGroup != tweenGroup)
+                continue;
+            if (forward)
+                tween.PlayForward();
+            else
+                tween.PlayReverse();
+        }
+    }
+
+    void OnClick()
+    {
+        if (enabled)
+            Play(true);
+    }
+}

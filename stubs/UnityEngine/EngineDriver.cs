@@ -1,0 +1,140 @@
+// Stand-in for Unity's player (UnityEngine): the only driver of the engine, used by the host and the tests.
+using System;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+    // A widget that can describe what the player sees on it (label text, toggle state, slider value...).
+    public interface IShowable { string Show(); }
+
+    public static class EngineDriver
+    {
+        // Raised by Reset after every object is gone: other stand-ins clear their static state here.
+        public static event Action OnReset;
+
+        // Destroys every object (also DontDestroyOnLoad ones) and clears the engine's statics.
+        public static void Reset()
+        {
+            EngineLoop.Reset();
+            ResetStatic("UnityEngine.PlayerPrefs");
+            try { OnReset?.Invoke(); }
+            catch (Exception e) { Debug.LogException(e); }
+            Debug.Lines.Clear();
+        }
+
+        // Calls a parameterless static ResetCache/ClearCache/Reload/Reset method of a stand-in, if it has one.
+        static void ResetStatic(string typeName)
+        {
+            Type t = typeof(EngineDriver).Assembly.GetType(typeName);
+            if (t == null) return;
+            foreach (string name in new[] { "ResetCache", "ClearCache", "Reload", "Reset" })
+            {
+                MethodInfo m = t.GetMethod(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                if (m != null) { m.Invoke(null, null); return; }
+            }
+        }
+
+        public static void Start(string firstScene)
+        {
+            Reset();
+            EngineLoop.LoadSceneNow(firstScene, SceneManagement.LoadSceneMode.Single);
+            Frame();
+        }
+
+        public static void Frame() { EngineLoop.Frame(); }
+
+        public static void Run(float seconds)
+        {
+            int frames = (int)Math.Round(seconds * 60.0);
+            for (int i = 0; i < frames; i++) EngineLoop.Frame();
+        }
+
+        // A path under the "UI" or "HUD" object, e.g. "InGameMainWnd(Clone)/A/B" (a leading "UI/" or "HUD/" picks the root).
+        public static GameObject Find(string path)
+        {
+            if (string.IsNullOrEmpty(path)) return null;
+            path = path.Trim('/');
+            foreach (string rootName in new[] { "UI", "HUD" })
+            {
+                GameObject root = GameObject.Find(rootName);
+                if (root == null) continue;
+                if (path == rootName) return root;
+                if (path.StartsWith(rootName + "/")) return root.transform.Find(path.Substring(rootName.Length + 1))?.gameObject;
+            }
+            foreach (string rootName in new[] { "UI", "HUD" })
+            {
+                GameObject root = GameObject.Find(rootName);
+                Transform t = root == null ? null : root.transform.Find(path);
+                if (t != null) return t.gameObject;
+            }
+            return null;
+        }
+
+        static string Reachable(string path, out GameObject go)
+        {
+            go = Find(path);
+            if (go == null) return "not found: " + path;
+            if (!go.activeInHierarchy) return "inactive: " + path;
+            foreach (Collider c in go.GetComponents<Collider>())
+                if (c.enabled) return null;
+            return "no enabled collider: " + path;
+        }
+
+        public static string Click(string path)
+        {
+            string why = Reachable(path, out GameObject go);
+            if (why != null) return why;
+            go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            Frame();
+            return null;
+        }
+
+        public static string Press(string path, bool down)
+        {
+            string why = Reachable(path, out GameObject go);
+            if (why != null) return why;
+            go.SendMessage("OnPress", down, SendMessageOptions.DontRequireReceiver);
+            Frame();
+            return null;
+        }
+
+        public static void Key(KeyCode key, bool down) { Input.Press(key, down); }
+
+        public static void Focus(bool focus)
+        {
+            foreach (MonoBehaviour mb in EngineLoop.Live.ToArray())
+                if (mb.m_OnEnabled && !mb.m_Destroyed) EngineLoop.Call(mb.Life.OnApplicationFocus, mb, new object[] { focus });
+            Frame();
+        }
+
+        // The open windows and HUD: active objects that show something, are clickable, or are windows (children of the root).
+        public static string Show()
+        {
+            var sb = new StringBuilder();
+            foreach (string rootName in new[] { "UI", "HUD" })
+            {
+                GameObject root = GameObject.Find(rootName);
+                if (root == null) continue;
+                sb.Append(rootName).Append('\n');
+                foreach (Transform child in root.transform) ShowTree(child.gameObject, 1, sb);
+            }
+            return sb.ToString();
+        }
+
+        static void ShowTree(GameObject go, int depth, StringBuilder sb)
+        {
+            if (!go.activeInHierarchy) return;
+            var line = new StringBuilder(go.name);
+            bool shows = depth == 1, button = false;
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is IShowable s && (!(c is Behaviour b) || b.enabled)) { line.Append(' ').Append(s.Show()); shows = true; }
+                if (c is Collider col && col.enabled) button = true;
+            }
+            if (button) line.Append(" [button]");
+            if (shows || button) sb.Append(' ', depth * 2).Append(line).Append('\n');
+            foreach (Transform child in go.transform) ShowTree(child.gameObject, depth + 1, sb);
+        }
+    }
+}

@@ -1,0 +1,85 @@
+// Stand-in for the vehicle-physics package's VehicleParent: a plain car. Each fixed step the inputs
+// (throttle, brake, steer, e-brake) set the body's speed along its forward direction and turn it about
+// the up axis while it moves; the Rigidbody then carries it. All wheels are always on the ground.
+using System;
+using UnityEngine;
+
+public class VehicleParent : MonoBehaviour
+{
+    /// <summary>Forward top speed in units per second (reverse reaches a third of it).</summary>
+    public float topSpeed = 30f;
+    /// <summary>Throttle gain in units/s² (top speed in about two seconds).</summary>
+    public float acceleration = 15f;
+    /// <summary>Slowing in units/s² when braking against the motion.</summary>
+    public float brakeDeceleration = 30f;
+    /// <summary>Slowing in units/s² with no input.</summary>
+    public float coastDeceleration = 4f;
+    /// <summary>Turn rate in degrees per second at full steer and at least minTurnSpeed.</summary>
+    public float turnRate = 90f;
+    public float minTurnSpeed = 5f;
+    /// <summary>How fast sideways motion dies out (per second).</summary>
+    public float slipDamping = 3f;
+
+    public float accelInput;
+    public float brakeInput;
+    public float steerInput;
+    public float ebrakeInput;
+
+    /// <summary>Current speed (magnitude of the velocity).</summary>
+    public float velMag;
+    /// <summary>Signed speed along the body's forward direction (negative when reversing).</summary>
+    public float localVelocity;
+    public int groundedWheels = 4;
+
+    Rigidbody mBody;
+
+    public void SetAccel(float f) { accelInput = Mathf.Clamp(f, -1f, 1f); }
+    public void SetBrake(float f) { brakeInput = Mathf.Clamp01(f); }
+    public void SetSteer(float f) { steerInput = Mathf.Clamp(f, -1f, 1f); }
+    public void SetEbrake(float f) { ebrakeInput = Mathf.Clamp01(f); }
+
+    void FixedUpdate()
+    {
+        if (mBody == null) mBody = GetComponent<Rigidbody>();
+        float dt = Time.fixedDeltaTime;
+        Vector3 forward = transform.rotation * Vector3.forward;
+        float speed = mBody != null ? Vector3.Dot(mBody.velocity, forward) : localVelocity;
+        // Sideways and vertical motion (e.g. from an explosion) is worn away by the tyres' grip.
+        Vector3 slip = mBody != null ? (mBody.velocity - forward * speed) * Mathf.Clamp01(1f - slipDamping * dt) : Vector3.zero;
+
+        // Braking at rest (or a negative throttle) reverses, as the package's cars do.
+        float drive = Mathf.Clamp(accelInput - brakeInput, -1f, 1f);
+        float target = drive >= 0 ? drive * topSpeed : drive * topSpeed / 3f;
+        float rate;
+        if (ebrakeInput > 0) { target = 0; rate = brakeDeceleration * ebrakeInput; }
+        else if (drive == 0) rate = coastDeceleration;
+        else if (speed * target < 0 || Math.Abs(target) < Math.Abs(speed)) rate = brakeDeceleration;
+        else rate = acceleration;
+        speed = Mathf.MoveTowards(speed, target, rate * dt);
+
+        // Turning needs motion; it reverses direction when going backwards.
+        float grip = Mathf.Clamp01(Math.Abs(speed) / minTurnSpeed) * Math.Sign(speed);
+        float yaw = steerInput * turnRate * grip * dt;
+        if (yaw != 0)
+        {
+            transform.rotation = Quaternion.AngleAxis(yaw, Vector3.up) * transform.rotation;
+            forward = transform.rotation * Vector3.forward;
+        }
+
+        localVelocity = speed;
+        if (mBody != null && !mBody.isKinematic)
+        {
+            mBody.velocity = forward * speed + slip;
+            velMag = mBody.velocity.magnitude;
+        }
+        else if (mBody == null)
+        {
+            transform.position += forward * speed * dt;
+            velMag = Math.Abs(speed);
+        }
+        else
+        {
+            velMag = 0;
+        }
+    }
+}

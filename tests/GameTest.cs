@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the game as the host does: a fresh save folder, the first scene, clicks and waits; the game's
+/// per-run state (its singletons other than the tables, the windows' close callbacks) starts anew each test.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", SaveDir);
+        EngineDriver.Reset();
+        ResetStatics();
+    }
+
+    static void ResetStatics()
+    {
+        foreach (Type type in typeof(MainScript).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+        {
+            for (Type b = type.BaseType; b != null; b = b.BaseType)
+            {
+                if (b.IsGenericType && b.GetGenericTypeDefinition().Name.StartsWith("TableManager")) break;
+                if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(Singleton<>))
+                    b.GetField("mInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            }
+            if (type.IsSubclassOf(typeof(BaseWindow)))
+                typeof(Window<>).MakeGenericType(type).GetField("OnClose").SetValue(null, null);
+        }
+    }
+
+    /// <summary>Starts the first scene and waits until the main menu is up.</summary>
+    protected void Launch(float seconds = 2f)
+    {
+        EngineDriver.Start("Start");
+        EngineDriver.Run(seconds);
+    }
+
+    protected static void Click(string path)
+    {
+        Assert.Null(EngineDriver.Click(path));
+    }
+
+    protected static void Wait(float seconds) { EngineDriver.Run(seconds); }
+
+    protected static T Get<T>(string path) where T : Component
+    {
+        GameObject go = EngineDriver.Find(path);
+        Assert.True(go != null, "missing " + path);
+        return go.GetComponent<T>();
+    }
+
+    protected static string Text(string path) { return Get<UILabel>(path).text; }
+
+    protected static bool Shown(string path)
+    {
+        GameObject go = EngineDriver.Find(path);
+        return go != null && go.activeInHierarchy;
+    }
+
+    protected static PlayerData Data { get { return Singleton<PlayerDataManager>.Instance.Data; } }
+
+    public void Dispose()
+    {
+        EngineDriver.Reset();
+        try { Directory.Delete(SaveDir, true); } catch (IOException) { }
+    }
+}
