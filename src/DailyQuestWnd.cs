@@ -131,7 +131,7 @@ public class DailyQuestWnd : BaseWindow
 
             int finishBaseCount = itemTypeData != null ? itemTypeData.Count : 0;
 
-            name.text = string.Format(Singleton<TaskTypeManager>.Instance.GetItem(itemBase.Type).Desc, itemBase.Target);
+            name.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(itemBase.Type).Desc), itemBase.Target);
             count.text = string.Format("{0}/{1}", finishBaseCount, itemBase.Target);
 
             if (itemQuestData != null && itemQuestData.Receive == 1)
@@ -163,6 +163,15 @@ public class DailyQuestWnd : BaseWindow
             if (rewardBase != null)
             {
                 UIHelper.AddRewardItems(rewardBase, itemGrid, itemReqard, false);
+            }
+        }
+
+        // Rows made after a claimed one land behind it: move the claimed rows last once all are made.
+        foreach (Transform child in grid.GetChildList())
+        {
+            if (child.Find("LabelDone").gameObject.activeSelf)
+            {
+                child.SetAsLastSibling();
             }
         }
 
@@ -211,7 +220,7 @@ public class DailyQuestWnd : BaseWindow
 
             int finishBaseCount = itemTypeData != null ? itemTypeData.Count : 0;
 
-            name.text = string.Format(Singleton<TaskTypeManager>.Instance.GetItem(achieveBase.Type).Desc, achieveBase.Target);
+            name.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(achieveBase.Type).Desc), achieveBase.Target);
             count.text = string.Format("{0}/{1}", finishBaseCount, achieveBase.Target);
 
             if (itemQuestData != null && itemQuestData.Receive == 1)
@@ -236,6 +245,15 @@ public class DailyQuestWnd : BaseWindow
                 NGUITools.SetActive(buttonReceive.gameObject, true);
                 NGUITools.SetActive(labelDone.gameObject, false);
                 NGUITools.SetActive(labelUnDone.gameObject, false);
+            }
+        }
+
+        // Rows made after a claimed one land behind it: move the claimed rows last once all are made.
+        foreach (Transform child in grid.GetChildList())
+        {
+            if (child.Find("LabelDone").gameObject.activeSelf)
+            {
+                child.SetAsLastSibling();
             }
         }
 

@@ -75,10 +75,8 @@ public class InGameMainWnd : BaseWindow
     // 按键提示
     private void InitHight()
     {
-        // Only the day of the month is compared. A sign-in exactly one month earlier on the same
-        // day number leaves the hint hidden.
         NGUITools.SetActive(mHightFirstCharge.gameObject,
-            Singleton<PlayerDataManager>.Instance.LastSigninTime.Day != DateTime.Now.Day);
+            Singleton<PlayerDataManager>.Instance.LastSigninTime.Date != DateTime.Now.Date);
 
         bool showDailyQuestHight = false;
         DailyQuestData dailyQuestData = Singleton<PlayerDataManager>.Instance.RequestDailyQuestData();

@@ -52,10 +52,20 @@ public static class Everyplay
         RecordingStopped?.Invoke();
     }
 
+    /// <summary>The answer comes on the next frame, as the SDK's message after its permission dialog does.</summary>
     public static void FaceCamRequestRecordingPermission()
     {
-        sFaceCamPermitted = FaceCamPermissionAnswer;
-        FaceCamRecordingPermission?.Invoke(sFaceCamPermitted);
+        new GameObject("EveryplayPermission").AddComponent<PermissionAnswer>();
+    }
+
+    sealed class PermissionAnswer : MonoBehaviour
+    {
+        void Update()
+        {
+            Destroy(gameObject);
+            sFaceCamPermitted = FaceCamPermissionAnswer;
+            FaceCamRecordingPermission?.Invoke(sFaceCamPermitted);
+        }
     }
 
     /// <summary>Starts the face-cam session once permission was granted.</summary>

@@ -1,5 +1,6 @@
-// Replacement for NGUI's layout parts (UIGrid, UICenterOnChild, SpringPanel): a grid that lists and
-// lines up its children, centring that just records the centred child, a spring that moves at once.
+// Replacement for NGUI's layout parts (UIGrid, UICenterOnChild, UICenterOnClick, SpringPanel): a grid that
+// lists and lines up its children, centring that just records the centred child (a click on a child
+// centres it), a spring that moves at once.
 // Written from the game's calls.
 using System.Collections.Generic;
 using UnityEngine;
@@ -97,6 +98,17 @@ public class UICenterOnChild : MonoBehaviour
                 return;
             }
         }
+    }
+}
+
+/// <summary>On a click, centres the nearest UICenterOnChild above on this object.</summary>
+public class UICenterOnClick : MonoBehaviour
+{
+    void OnClick()
+    {
+        UICenterOnChild center = NGUITools.FindInParents<UICenterOnChild>(transform.parent);
+        if (center != null)
+            center.CenterOn(transform);
     }
 }
 

@@ -75,10 +75,23 @@ namespace UnityEngine
         {
             go = Find(path);
             if (go == null) return "not found: " + path;
-            if (!go.activeInHierarchy) return "inactive: " + path;
+            if (Clickable(go)) return null;
+            // Rows cloned from one template share a name: the path then reaches the first of them that is clickable.
+            Transform parent = go.transform.parent;
+            for (int i = 0; parent != null && i < parent.childCount; i++)
+            {
+                GameObject other = parent.GetChild(i).gameObject;
+                if (other.name == go.name && Clickable(other)) { go = other; return null; }
+            }
+            return (go.activeInHierarchy ? "no enabled collider: " : "inactive: ") + path;
+        }
+
+        static bool Clickable(GameObject go)
+        {
+            if (!go.activeInHierarchy) return false;
             foreach (Collider c in go.GetComponents<Collider>())
-                if (c.enabled) return null;
-            return "no enabled collider: " + path;
+                if (c.enabled) return true;
+            return false;
         }
 
         public static string Click(string path)

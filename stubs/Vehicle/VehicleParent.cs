@@ -1,6 +1,7 @@
 // Stand-in for the vehicle-physics package's VehicleParent: a plain car. Each fixed step the inputs
 // (throttle, brake, steer, e-brake) set the body's speed along its forward direction and turn it about
-// the up axis while it moves; the Rigidbody then carries it. All wheels are always on the ground.
+// the up axis while it moves; the Rigidbody then carries it. All wheels are always on the ground; a car stops
+// against another vehicle it has run into.
 using System;
 using UnityEngine;
 
@@ -47,15 +48,17 @@ public class VehicleParent : MonoBehaviour
         // Sideways and vertical motion (e.g. from an explosion) is worn away by the tyres' grip.
         Vector3 slip = mBody != null ? (mBody.velocity - forward * speed) * Mathf.Clamp01(1f - slipDamping * dt) : Vector3.zero;
 
-        // Braking at rest (or a negative throttle) reverses, as the package's cars do.
-        float drive = Mathf.Clamp(accelInput - brakeInput, -1f, 1f);
+        // A negative throttle reverses; the brake slows toward rest and holds there.
+        float drive = accelInput > 0 ? Mathf.Max(0f, accelInput - brakeInput) : accelInput;
         float target = drive >= 0 ? drive * topSpeed : drive * topSpeed / 3f;
         float rate;
         if (ebrakeInput > 0) { target = 0; rate = brakeDeceleration * ebrakeInput; }
-        else if (drive == 0) rate = coastDeceleration;
+        else if (drive == 0) rate = brakeInput > 0 ? brakeDeceleration * brakeInput : coastDeceleration;
         else if (speed * target < 0 || Math.Abs(target) < Math.Abs(speed)) rate = brakeDeceleration;
         else rate = acceleration;
         speed = Mathf.MoveTowards(speed, target, rate * dt);
+        // The engine has no solver: a car that has run into another vehicle stops against it.
+        if (speed != 0 && Blocked(forward * Math.Sign(speed))) speed = 0;
 
         // Turning needs motion; it reverses direction when going backwards.
         float grip = Mathf.Clamp01(Math.Abs(speed) / minTurnSpeed) * Math.Sign(speed);
@@ -81,5 +84,22 @@ public class VehicleParent : MonoBehaviour
         {
             velMag = 0;
         }
+    }
+
+    /// <summary>Whether a body of this car overlaps another vehicle's body lying in the direction of motion.</summary>
+    bool Blocked(Vector3 dir)
+    {
+        foreach (Collider mine in GetComponentsInChildren<Collider>())
+        {
+            if (mine.isTrigger || !mine.enabled) continue;
+            Bounds b = mine.bounds;
+            foreach (Collider other in Physics.OverlapSphere(b.center, b.extents.magnitude))
+            {
+                if (other.isTrigger || !b.Intersects(other.bounds)) continue;
+                VehicleParent car = other.GetComponentInParent<VehicleParent>();
+                if (car != null && car != this && Vector3.Dot(other.bounds.center - b.center, dir) > 0) return true;
+            }
+        }
+        return false;
     }
 }
