@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_SAVE_DIR", SaveDir);
         EngineDriver.Reset();
         ResetStatics();
+        UnityEngine.Random.InitState(1);
     }
 
     static void ResetStatics()

@@ -67,6 +67,7 @@ public class GuideRecordingTests : GameTest
     /// <summary>A player past quest 12 opens the recording window from the endless HUD.</summary>
     void OpenRecording()
     {
+        EveryplayWnd.IsShare = false;   // a static of the process, as on a fresh start
         Launch();
         Click(Guide + "ButtonSkip");
         Data.Quest.AddRange(Enumerable.Range(1, 12));
@@ -102,5 +103,24 @@ public class GuideRecordingTests : GameTest
         Click("EveryplayWnd(Clone)/ButtonClose");
         Assert.False(Shown("EveryplayWnd(Clone)"));
         Assert.True(Shown("FightMainWnd(Clone)/AnchorBottomBotton/ButtonEveryplay"));
+    }
+    [Fact]
+    public void VideosReadShareableAfterARecordedRunEnded()
+    {
+        OpenRecording();
+        Assert.Equal(Localization.Get("分享"), Text(Rec + "ButtonVideos/LabelVideos"));
+        Click(Rec + "ButtonRecord");
+        Click("EveryplayWnd(Clone)/ButtonClose");
+        Click("FightMainWnd(Clone)/AnchorBottomBotton/ButtonFire");
+        EngineDriver.Key(KeyCode.A, true);
+        for (int t = 0; t < 180 && !Shown("FightLoseWnd(Clone)"); t++) Wait(1);
+        Wait(3);
+        EngineDriver.Key(KeyCode.A, false);
+        Assert.False(Everyplay.IsRecording());
+        Click("FightLoseWnd(Clone)/AlphaPanel/AnchorBottom/ButtonRank");
+        Wait(3);
+        Click("FightMainWnd(Clone)/AnchorBottomBotton/ButtonEveryplay");
+        Assert.Equal(Localization.Get("可分享"), Text(Rec + "ButtonVideos/LabelVideos"));
+        Assert.True(Shown(Rec + "ButtonRecord"));
     }
 }

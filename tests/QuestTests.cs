@@ -1,89 +1,191 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>Quest mode: the quest list, each objective met on the tiles by driving, the result screen, the revive.</summary>
 public class QuestTests : GameTest
 {
-    readonly ITestOutputHelper o; public QuestTests(ITestOutputHelper o) { this.o = o; }
-    const string Menu = "InGameMainWnd(Clone)/";
-    const string Fight = "FightMainWnd(Clone)/";
+    const string List = "QuestWnd(Clone)/", Fight = "FightMainWnd(Clone)/", Lose = "FightLoseWnd(Clone)/AlphaPanel/";
+    const string Revive = "SceneReviveWnd(Clone)/";
 
-    void StartQuest(int done)
+    /// <summary>The quest list from the main menu, with the first quests finished (and gems) in the save.</summary>
+    void OpenList(int done, int gem = 0)
     {
         Launch();
         Click("GuideWnd(Clone)/ButtonSkip");
         Data.Quest.AddRange(Enumerable.Range(1, done));
+        Data.Gem = gem;
         MainScript.Instance.DBManager.Execute("UPDATE DBData SET Data = ? WHERE ID = ?", JsonUtility.ToJson(Data), SystemInfo.deviceUniqueIdentifier);
+        Click("InGameMainWnd(Clone)/AnchorBottomRight/ButtonQuest");
+        Wait(0.1f);
+    }
+
+    /// <summary>Starts the current quest with no ad ready, then Fire.</summary>
+    void Play(int done, int gem = 0)
+    {
+        OpenList(done, gem);
         AndroidActivity.ReadyAds.Clear();
-        Click(Menu + "AnchorBottomRight/ButtonQuest");
-        Click("QuestWnd(Clone)/ButtonStart");
+        Click(List + "ButtonStart");
+        Fire();
+    }
+
+    static void Fire()
+    {
         Wait(0.1f);
         Click(Fight + "AnchorBottomBotton/ButtonFire");
     }
 
     static bool sLeft, sRight;
+
     static void Keys(bool left, bool right)
     {
         if (left != sLeft) EngineDriver.Key(KeyCode.A, left);
         if (right != sRight) EngineDriver.Key(KeyCode.D, right);
-        sLeft = left; sRight = right;
+        sLeft = left;
+        sRight = right;
     }
 
-    /// <summary>Steers with A/D along the delivery arrow (straight ahead while there is none).</summary>
-    static void FollowArrow()
+    static LocalPlayer Car { get { return Singleton<UnitManager>.Instance.LocalPlayer; } }
+
+    static void Steer(float yaw)
     {
-        GameObject arrow = GameObject.Find("LookAt(Clone)");
-        Transform car = Singleton<UnitManager>.Instance.LocalPlayer.Transform;
-        float diff = arrow == null || !arrow.activeInHierarchy ? 0f : Mathf.DeltaAngle(car.eulerAngles.y, arrow.transform.eulerAngles.y);
+        float diff = Mathf.DeltaAngle(Car.Transform.eulerAngles.y, yaw);
         Keys(diff < -10f, diff > 10f);
     }
 
-    /// <summary>Holds the car still: both keys (brake, then reverse) while it rolls forward, none while it rolls back.</summary>
-    static void StandStill()
+    // Ways to drive, set by the keys each frame: straight on; along the delivery arrow; stopping (both keys
+    // held: a short reverse, then the brake); held still (both keys while rolling forward).
+    static readonly Dictionary<string, Action> Ways = new Dictionary<string, Action>
     {
-        bool back = Singleton<UnitManager>.Instance.LocalPlayer.CarController.localVelocity > 0f;
-        Keys(back, back);
-    }
+        ["ahead"] = () => Keys(false, false),
+        ["arrow"] = () =>
+        {
+            GameObject arrow = GameObject.Find("LookAt(Clone)");
+            Steer(arrow == null || !arrow.activeInHierarchy ? Car.Transform.eulerAngles.y : arrow.transform.eulerAngles.y);
+        },
+        ["stop"] = () => Keys(true, true),
+        ["still"] = () => Keys(Car.CarController.localVelocity > 0f, Car.CarController.localVelocity > 0f),
+    };
 
-    [Theory]
-    [InlineData(6)]
-    [InlineData(-5)]
-    public void Probe2(int done)
+    /// <summary>Drives until the round stops (win or loss) or the time is up; returns the objective lines seen.</summary>
+    static List<string> Drive(string way, float seconds)
     {
+        var lines = new List<string>();
         sLeft = sRight = false;
-        var sw = System.Diagnostics.Stopwatch.StartNew();
-        StartQuest(Math.Abs(done));
-        for (int i = 0; i < 60 && !Window<FightLoseWnd>.Exist && !Window<SceneReviveWnd>.Exist; i++)
+        for (int f = 0; f < seconds * 60 && GameLevel.Instance.UpdateLevelTime; f++)
         {
-            for (int f = 0; f < 60; f++) { if (done > 0) FollowArrow(); else StandStill(); EngineDriver.Frame(); }
-            var um = Singleton<UnitManager>.Instance; var p = um.LocalPlayer;
-            string s = i + " P " + p.Transform.position + " y " + p.Transform.eulerAngles.y+ " hp " + p.GetCurrentHP() + " dir " + GameLevel.Instance.Direction + " people " + GameLevel.Instance.People + " tgt " + (GameLevel.Instance.Target != null ? GameLevel.Instance.Target.position.ToString() : "-") + (Shown(Fight + "AnchorTopLeft/LabelDesc") ? Text(Fight + "AnchorTopLeft/LabelDesc") : "") + " | ";
-            foreach (var c in um.PoliceCar) s += c.Transform.position + "; ";
-            o.WriteLine(s);
+            Ways[way]();
+            EngineDriver.Frame();
+            if (Shown(Fight + "AnchorTopLeft/LabelDesc") && !lines.Contains(Text(Fight + "AnchorTopLeft/LabelDesc")))
+                lines.Add(Text(Fight + "AnchorTopLeft/LabelDesc"));
         }
-        Wait(1);
-        o.WriteLine(EngineDriver.Show());
-        o.WriteLine("real " + sw.ElapsedMilliseconds);
+        Keys(false, false);
+        return lines;
+    }
+
+    [Fact]
+    public void QuestListMarksDoneQuestsCentresOnTheCurrentAndWithoutAnAdStartsAtOnce()
+    {
+        OpenList(3);
+        List<Transform> rows = Get<UIGrid>(List + "Scroll View/ItemGrid").GetChildList().Where(r => r.gameObject.activeSelf).ToList();
+        Assert.Equal(12, rows.Count);
+        Assert.Equal("Quest 4", rows[3].GetComponent<UILabel>("LabelName").text);
+        Assert.Equal("Knock down 5 trees", rows[3].GetComponent<UILabel>("LabelTarget").text);
+        Assert.Equal(new[] { 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 3 }, rows.Select(r => r.Find("ItemGrid").GetComponent<UIGrid>().GetChildList().Count(c => c.gameObject.activeSelf)));
+        Assert.Equal(new[] { true, true, true, false }, rows.Take(4).Select(r => r.Find("SpriteDone").gameObject.activeSelf));
+        Assert.Same(rows[3].gameObject, Get<UICenterOnChild>(List + "Scroll View").centeredObject);
+
+        AndroidActivity.ReadyAds.Clear();
+        Click(List + "ButtonStart");
+        Assert.Contains("AdmobRequest(1)", AndroidActivity.Calls);
+        Assert.False(Window<QuestDoubleWnd>.Exist);
+        Assert.Equal("Quest", SceneManager.GetActiveScene().name);
+        Assert.Equal("Goal: Knock down 5 trees", Text(Fight + "AnchorTopBotton/LabelQuestText"));
     }
 
     [Theory]
-    [InlineData(1)]
-    public void Probe(int done)
+    [InlineData("ButtonMovie", 2)]
+    [InlineData("ButtonCancle", 1)]
+    public void CoinQuestPaysOnceDoubledOnlyAfterTheAdThenNextLoadsTheNextQuest(string button, int factor)
     {
-        var sw = System.Diagnostics.Stopwatch.StartNew();
-        StartQuest(done);
-        for (int i = 0; i < 40 && !Window<FightLoseWnd>.Exist && !Window<SceneReviveWnd>.Exist; i++)
-        {
-            if (done >= 5 && i == 1 && done != 8) { EngineDriver.Key(KeyCode.A, true); EngineDriver.Key(KeyCode.D, true); }
-            Wait(1);
-            var um = Singleton<UnitManager>.Instance; var p = um.LocalPlayer;
-            string s = i + " P " + p.Transform.position + " hp " + p.GetCurrentHP() + " " + (Shown(Fight + "AnchorTopLeft/LabelDesc") ? Text(Fight + "AnchorTopLeft/LabelDesc") : "") + " | ";
-            foreach (var c in um.PoliceCar) s += c.Transform.position + "; ";
-            o.WriteLine(s);
-        }
-        o.WriteLine(EngineDriver.Show());
-        o.WriteLine("real " + sw.ElapsedMilliseconds);
+        OpenList(1);
+        int gold = Data.Gold;
+        Click(List + "ButtonStart");
+        Click("QuestDoubleWnd(Clone)/" + button);
+        Assert.Equal("Goal: Pick up coins 5 times", Text(Fight + "AnchorTopBotton/LabelQuestText"));
+        Fire();
+        Assert.Contains("Goal: pick up coins 3 / 5", Drive("ahead", 10));
+        Wait(0.5f);
+        Assert.Equal("Quest complete", Text(Lose + "AnchorTop/LabelResult"));
+        Assert.Equal("500", Text(Lose + "AnchorCenter/LabelQuestGold"));
+        Assert.Single(Get<UIGrid>(Lose + "ItemGrid").GetChildList(), c => c.gameObject.activeSelf);
+        Assert.Contains(2, Data.Quest);
+        Assert.Equal(gold + 500 + 50 * factor, Data.Gold);
+        Wait(3);  // the car rolls on over more coins: no second payment
+        Assert.Equal(gold + 500 + 50 * factor, Data.Gold);
+
+        Click(Lose + "AnchorBottom/ButtonNextQuest");
+        Assert.Equal("Goal: Pick up 3 items", Text(Fight + "AnchorTopBotton/LabelQuestText"));
+    }
+
+    [Theory]
+    [InlineData(1, "ahead", "Goal: survive 10s / 20s")]
+    [InlineData(3, "ahead", "Goal: pick up items 1 / 3")]
+    [InlineData(4, "ahead", "Goal: knock down trees 1 / 5")]
+    [InlineData(7, "arrow", "Goal: deliver goods 0 / 1")]
+    [InlineData(9, "stop", "Goal: lure police cars into the water 0 / 1")]
+    public void EachObjectiveIsMetFromTheTiles(int quest, string way, string progress)
+    {
+        Play(quest - 1);
+        Assert.Contains(progress, Drive(way, 40));
+        Wait(0.5f);
+        Assert.Equal("Quest complete", Text(Lose + "AnchorTop/LabelResult"));
+        Assert.Contains(quest, Data.Quest);
+    }
+
+    [Fact]
+    public void ALossOffersTheReviveByAdThenByGemsThenFails()
+    {
+        Play(5, 10);
+        Drive("still", 40);
+        Assert.False(GameLevel.Instance.UpdateLevelTime);
+        Wait(0.25f);
+        Assert.False(Window<SceneReviveWnd>.Exist);
+        Wait(0.1f);
+        Assert.Equal("Quest revive (0/3)", Text(Revive + "LabelTitle"));
+        Assert.Equal("Watch a video to revive for free", Text(Revive + "LabelContent"));
+        Click(Revive + "ItemGrid/ButtonMovie");
+        Assert.False(Window<SceneReviveWnd>.Exist);
+        Assert.True(Shown(Fight + "AnchorTopLeft/LabelDesc"));
+        Assert.True(GameLevel.Instance.UpdateLevelTime);
+        Assert.Contains(Car.Transform.position - Vector3.up, ProceduralWorld.Instance.CurrentTilesInfo.RespawnPoint.Select(p => p.position));
+        Assert.Equal(10, Data.Gem);
+
+        AndroidActivity.ReadyAds.Clear();
+        Drive("still", 40);
+        Wait(0.4f);
+        Assert.Equal("Quest revive (1/3)", Text(Revive + "LabelTitle"));
+        Assert.False(Shown(Revive + "ItemGrid/ButtonMovie"));
+        Click(Revive + "ItemGrid/ButtonConfirm");
+        Assert.Equal(0, Data.Gem);
+        Assert.True(GameLevel.Instance.UpdateLevelTime);
+
+        AndroidActivity.ReadyAds.Clear();
+        Drive("still", 40);
+        Wait(0.4f);
+        Assert.Equal("Quest revive (2/3)", Text(Revive + "LabelTitle"));
+        Click(Revive + "ItemGrid/ButtonConfirm");
+        Click("MessageWnd(Clone)/ItemGrid/ButtonConfirm");
+        Assert.True(Get<UIToggle>("ShopWnd(Clone)/ToggleGem").value);
+        Assert.False(Shown("SceneReviveWnd(Clone)"));
+        Click("ShopWnd(Clone)/ButtonClose");
+        Click(Revive + "ItemGrid/ButtonCancle");
+        Wait(0.5f);
+        Assert.Equal("Quest failed", Text(Lose + "AnchorTop/LabelResult"));
+        Click(Lose + "AnchorBottom/ButtonAgain");
+        Assert.Equal("Goal: Destroy 3 police units", Text(Fight + "AnchorTopBotton/LabelQuestText"));
     }
 }

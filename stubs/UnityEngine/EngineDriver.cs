@@ -50,7 +50,8 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) EngineLoop.Frame();
         }
 
-        // A path under the "UI" or "HUD" object, e.g. "InGameMainWnd(Clone)/A/B" (a leading "UI/" or "HUD/" picks the root).
+        // A path under the "UI" or "HUD" object, e.g. "InGameMainWnd(Clone)/A/B" (a leading "UI/" or "HUD/" picks the root);
+        // "Name#2" in a path is the second child of that name (rows cloned from one template share it).
         public static GameObject Find(string path)
         {
             if (string.IsNullOrEmpty(path)) return null;
@@ -60,15 +61,33 @@ namespace UnityEngine
                 GameObject root = GameObject.Find(rootName);
                 if (root == null) continue;
                 if (path == rootName) return root;
-                if (path.StartsWith(rootName + "/")) return root.transform.Find(path.Substring(rootName.Length + 1))?.gameObject;
+                if (path.StartsWith(rootName + "/")) return FindUnder(root.transform, path.Substring(rootName.Length + 1));
             }
             foreach (string rootName in new[] { "UI", "HUD" })
             {
                 GameObject root = GameObject.Find(rootName);
-                Transform t = root == null ? null : root.transform.Find(path);
-                if (t != null) return t.gameObject;
+                GameObject found = root == null ? null : FindUnder(root.transform, path);
+                if (found != null) return found;
             }
             return null;
+        }
+
+        static GameObject FindUnder(Transform t, string path)
+        {
+            foreach (string part in path.Split('/'))
+            {
+                int hash = part.LastIndexOf('#');
+                if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out int n)) { t = t.Find(part); }
+                else
+                {
+                    Transform match = null;
+                    for (int i = 0; i < t.childCount && n > 0; i++)
+                        if (t.GetChild(i).name == part.Substring(0, hash) && --n == 0) match = t.GetChild(i);
+                    t = match;
+                }
+                if (t == null) return null;
+            }
+            return t.gameObject;
         }
 
         static string Reachable(string path, out GameObject go)
@@ -135,10 +154,15 @@ namespace UnityEngine
             return sb.ToString();
         }
 
+        // An object is listed when it shows something, can be clicked, is a window, or lies on the path to such an
+        // object; the second and later children of one name are listed as "Name#n", as a path names them.
         static void ShowTree(GameObject go, int depth, StringBuilder sb)
         {
             if (!go.activeInHierarchy) return;
             var line = new StringBuilder(go.name);
+            int same = 1;
+            for (int i = 0; i < go.transform.GetSiblingIndex(); i++) if (go.transform.parent.GetChild(i).name == go.name) same++;
+            if (same > 1) line.Append('#').Append(same);
             bool shows = depth == 1, button = false;
             foreach (Component c in go.GetComponents<Component>())
             {
@@ -146,8 +170,9 @@ namespace UnityEngine
                 if (c is Collider col && col.enabled) button = true;
             }
             if (button) line.Append(" [button]");
-            if (shows || button) sb.Append(' ', depth * 2).Append(line).Append('\n');
-            foreach (Transform child in go.transform) ShowTree(child.gameObject, depth + 1, sb);
+            var children = new StringBuilder();
+            foreach (Transform child in go.transform) ShowTree(child.gameObject, depth + 1, children);
+            if (shows || button || children.Length > 0) sb.Append(' ', depth * 2).Append(line).Append('\n').Append(children);
         }
     }
 }
