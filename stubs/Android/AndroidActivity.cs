@@ -2,7 +2,7 @@
 // UnityPlayer.currentActivity): answers the calls, and calls back synchronously with JSON
 // {"callbackType": ..., "code": n, "data": "..."} to OnXiaoMiGameSdkCallback on the active GameObject that
 // holds XiaoMiCBMessage.
-// Ads: none is ready until one is requested (AdmobRequest); a ready rewarded ad (CommonDisplayAds on
+// Ads: none is ready until one is requested (AdmobRequest; ready from the next frame); a ready rewarded ad (CommonDisplayAds on
 // platform 10), when shown, is used up and calls back "Ads" code 10. Billing answers "Pay" -18003 (failed)
 // unless NextPaymentPaid was set, then once "Pay" 0 with the product id. Leaderboard, notifications,
 // interstitials and analytics only log.
@@ -49,7 +49,8 @@ public static class AndroidActivity
         switch (method)
         {
             case "AdmobRequest":
-                ReadyAds.Add(Convert.ToInt32(args[0]));
+                // The ad loads in the background: it is ready from the next frame on, as on a device.
+                new GameObject("AdLoading").AddComponent<AdLoading>().Type = Convert.ToInt32(args[0]);
                 return null;
             case "AdmobCanPlay":
                 return ReadyAds.Count > 0;
@@ -83,6 +84,13 @@ public static class AndroidActivity
                 Debug.Log("AndroidActivity: " + method);
                 return null;
         }
+    }
+
+    sealed class AdLoading : MonoBehaviour
+    {
+        public int Type;
+        void Awake() { DontDestroyOnLoad(gameObject); }
+        void Update() { ReadyAds.Add(Type); Destroy(gameObject); }
     }
 
     static void ShowAd(int platform, int type)
