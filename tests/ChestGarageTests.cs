@@ -16,16 +16,9 @@ public class ChestGarageTests : GameTest
 
     void Open(string button)
     {
-        Launch();
-        Click("GuideWnd(Clone)/ButtonSkip");
+        LaunchPastGuide();
         Click(Menu + button);
         Wait(0.5f);
-    }
-
-    static void Save(Action<PlayerData> change)
-    {
-        change(Data);
-        MainScript.Instance.DBManager.Execute("UPDATE DBData SET Data = ? WHERE ID = ?", JsonUtility.ToJson(Data), SystemInfo.deviceUniqueIdentifier);
     }
 
     static int[] Counts() { return Enumerable.Range(0, 6).Select(id => Data.Cars.FindItem(id)?.Num ?? 0).ToArray(); }

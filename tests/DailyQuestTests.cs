@@ -16,18 +16,6 @@ public class DailyQuestTests : GameTest
         Click("InGameMainWnd(Clone)/AnchorBottomRight/ButtonDailyQuest");
     }
 
-    void Start()
-    {
-        Launch();
-        Click("GuideWnd(Clone)/ButtonSkip");
-    }
-
-    static void Save(Action<PlayerData> change)
-    {
-        change(Data);
-        MainScript.Instance.DBManager.Execute("UPDATE DBData SET Data = ? WHERE ID = ?", JsonUtility.ToJson(Data), SystemInfo.deviceUniqueIdentifier);
-    }
-
     static Transform LastRow(string grid)
     {
         return EngineDriver.Find(grid).transform.Cast<Transform>().Last(t => t.gameObject.activeSelf);
@@ -42,7 +30,7 @@ public class DailyQuestTests : GameTest
     [Fact]
     public void ReceivingAReachedDailyQuestPaysShowsTheRewardAndAddsActivity()
     {
-        Start();
+        LaunchPastGuide();
         Assert.True(Singleton<PlayerDataManager>.Instance.RequestLvUp(0)); // a car upgrade in the garage
         Open();
         Assert.Equal("Upgrade cars 1 times", Text(Row + "LabelName"));
@@ -64,7 +52,7 @@ public class DailyQuestTests : GameTest
     [Fact]
     public void ActivityChestsOpenAtTheirThresholdAndAreClaimedOnce()
     {
-        Start();
+        LaunchPastGuide();
         Save(d => { d.DailyQuestData.Activity = 60; d.DailyQuestData.LastTime = DateTime.Now.Ticks; });
         Open();
         Assert.True(Get<UIButton>(Daily + "2").isEnabled);
@@ -83,7 +71,7 @@ public class DailyQuestTests : GameTest
     [Fact]
     public void AchievementPaysItsGemsOnce()
     {
-        Start();
+        LaunchPastGuide();
         Singleton<PlayerDataManager>.Instance.RequestQuestLevel(1, 0, 0, 0, 0, 0, 0, 0, 0); // first story level done
         Open();
         Click(Wnd + "ToggleAchievement");
@@ -101,7 +89,7 @@ public class DailyQuestTests : GameTest
     [Fact]
     public void ANewDayResetsDailyCountersClaimsAndActivityButNotAchievements()
     {
-        Start();
+        LaunchPastGuide();
         Singleton<PlayerDataManager>.Instance.RequestLvUp(0);
         Singleton<PlayerDataManager>.Instance.RequestMovie();
         Save(d => d.Gem = 10);

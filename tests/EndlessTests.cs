@@ -10,17 +10,10 @@ public class EndlessTests : GameTest
     const string Fight = "FightMainWnd(Clone)/";
     const string Lose = "FightLoseWnd(Clone)/AlphaPanel/";
 
-    static void Save(Action<PlayerData> change)
-    {
-        change(Data);
-        MainScript.Instance.DBManager.Execute("UPDATE DBData SET Data = ? WHERE ID = ?", JsonUtility.ToJson(Data), SystemInfo.deviceUniqueIdentifier);
-    }
-
     /// <summary>From the menu of a save with every quest done, into a running endless race.</summary>
     void StartRun(Action<PlayerData> change = null)
     {
-        Launch();
-        Click("GuideWnd(Clone)/ButtonSkip");
+        LaunchPastGuide();
         Save(d => { d.Quest.AddRange(Enumerable.Range(1, 12)); change?.Invoke(d); });
         Click(Menu + "AnchorBottomRight/ButtonEndless");
         Click(Fight + "AnchorBottomBotton/ButtonFire");
@@ -41,8 +34,7 @@ public class EndlessTests : GameTest
     [Fact]
     public void EndlessRunUnlocksAtQuest12ScoresAndEndsWhenCaught()
     {
-        Launch();
-        Click("GuideWnd(Clone)/ButtonSkip");
+        LaunchPastGuide();
         Click(Menu + "AnchorBottomRight/ButtonEndless");
         Assert.Equal(Localization.Get("通关 [FF0000]任务12[-] 解锁挑战模式"), Text("MessageWnd(Clone)/LabelContent"));
         Assert.False(Window<FightMainWnd>.Exist);

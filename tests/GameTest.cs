@@ -45,6 +45,20 @@ public abstract class GameTest : IDisposable
         EngineDriver.Run(seconds);
     }
 
+    /// <summary>Launches and skips the new-player guide that a first launch shows over the menu.</summary>
+    protected void LaunchPastGuide()
+    {
+        Launch();
+        Click("GuideWnd(Clone)/ButtonSkip");
+    }
+
+    /// <summary>Changes the record as the game would have left it and writes it.</summary>
+    protected static void Save(Action<PlayerData> change)
+    {
+        change(Data);
+        MainScript.Instance.DBManager.Execute("UPDATE DBData SET Data = ? WHERE ID = ?", JsonUtility.ToJson(Data), SystemInfo.deviceUniqueIdentifier);
+    }
+
     protected static void Click(string path)
     {
         Assert.Null(EngineDriver.Click(path));

@@ -13,14 +13,6 @@ public class MenuTests : GameTest
     const string Signin = "SigninWnd(Clone)/";
     const string Day1 = Signin + "Scroll View/ItemGrid/ItemControl(Clone)";
 
-    /// <summary>Changes the record as the game would have left it (the launch after this reads it).</summary>
-    static void Save(Action<PlayerData> change)
-    {
-        PlayerData data = Data;
-        change(data);
-        MainScript.Instance.DBManager.Execute("UPDATE DBData SET Data = ? WHERE ID = ?", JsonUtility.ToJson(data), SystemInfo.deviceUniqueIdentifier);
-    }
-
     void LaunchIn(string culture)
     {
         CultureInfo old = CultureInfo.CurrentUICulture;

@@ -16,19 +16,6 @@ public class ShopTests : GameTest
     const string Message = "MessageWnd(Clone)/";
     const string Use = "PackageWnd(Clone)/Scroll View/ItemGrid/ItemControl(Clone)/ButtonUse";
 
-    void Start()
-    {
-        Launch();
-        Click("GuideWnd(Clone)/ButtonSkip");
-    }
-
-    /// <summary>Changes the record as the game would have left it and writes it.</summary>
-    static void Save(Action<PlayerData> change)
-    {
-        change(Data);
-        MainScript.Instance.DBManager.Execute("UPDATE DBData SET Data = ? WHERE ID = ?", JsonUtility.ToJson(Data), SystemInfo.deviceUniqueIdentifier);
-    }
-
     static int Cells(string grid)
     {
         return EngineDriver.Find(grid).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
@@ -37,7 +24,7 @@ public class ShopTests : GameTest
     [Fact]
     public void WatchingTheAdQualifiesAndReceiveGrantsTheBonusOnceInTheRewardWindow()
     {
-        Start();
+        LaunchPastGuide();
         Click("InGameMainWnd(Clone)/AnchorTopLeft/ButtonFirstCharge");
         Assert.False(Shown(First + "ButtonBuy"));
         Click(First + "ButtonMovie");
@@ -60,7 +47,7 @@ public class ShopTests : GameTest
     [Fact]
     public void WithoutAnAdBuyOpensTheGemTabAndAPaidPackQualifiesOnReturn()
     {
-        Start();
+        LaunchPastGuide();
         AndroidActivity.ReadyAds.Clear();
         Click("InGameMainWnd(Clone)/AnchorTopLeft/ButtonFirstCharge");
         Assert.False(Shown(First + "ButtonMovie"));
@@ -79,7 +66,7 @@ public class ShopTests : GameTest
     [Fact]
     public void ItemBuysStopAtTheDailyLimitResetNextDayAndTooFewGemsLeadsToTheGemTab()
     {
-        Start();
+        LaunchPastGuide();
         Save(d => d.Gem = 50);
         Click(Menu + "ButtonShop");
         for (int i = 0; i < 5; i++) Click(ShopRow + "ButtonBuy");
@@ -104,7 +91,7 @@ public class ShopTests : GameTest
     [Fact]
     public void GoldExchangeSpendsGemsAndIsRefusedWhenShort()
     {
-        Start();
+        LaunchPastGuide();
         Save(d => d.Gem = 15);
         Click(Menu + "ButtonShop");
         Click(Shop + "ToggleGold");
@@ -124,7 +111,7 @@ public class ShopTests : GameTest
     {
         CultureInfo culture = CultureInfo.CurrentUICulture;
         CultureInfo.CurrentUICulture = new CultureInfo("zh-TW");
-        try { Start(); } finally { CultureInfo.CurrentUICulture = culture; }
+        try { LaunchPastGuide(); } finally { CultureInfo.CurrentUICulture = culture; }
         Click(Menu + "ButtonShop");
         Click(Shop + "ToggleGem");
         Assert.Equal(3, Cells(Shop + "Scroll View/ItemGrid"));
@@ -150,7 +137,7 @@ public class ShopTests : GameTest
     [Fact]
     public void UsingACarChestAChestAndAGiftPackGrantsThemAndRebuildsTheList()
     {
-        Start();
+        LaunchPastGuide();
         Save(d => { d.Package.AddItem(10, 1); d.Package.AddItem(20, 2); d.Package.AddItem(30, 1); });
         Click(Menu + "ButtonPackage");
         Assert.Equal(7, Cells("PackageWnd(Clone)/Scroll View/ItemGrid"));
