@@ -57,7 +57,8 @@ public class QuestTests : GameTest
     }
 
     // Ways to drive, set by the keys each frame: straight on; along the delivery arrow; stopping (both keys
-    // held: a short reverse, then the brake); held still (both keys while rolling forward).
+    // held: a short reverse, then the brake); held still (both keys while rolling forward); with the shockwave
+    // (ButtonItem3) ready, held still until a police car is within 8, then set off; circling while it cools.
     static readonly Dictionary<string, Action> Ways = new Dictionary<string, Action>
     {
         ["ahead"] = () => Keys(false, false),
@@ -68,6 +69,14 @@ public class QuestTests : GameTest
         },
         ["stop"] = () => Keys(true, true),
         ["still"] = () => Keys(Car.CarController.localVelocity > 0f, Car.CarController.localVelocity > 0f),
+        ["blast"] = () =>
+        {
+            bool ready = Get<UISlider>(Fight + "AnchorBottom/ButtonItem3/SliderCD").value == 0f;
+            if (ready) Ways["still"](); else Keys(true, false);
+            UnitManager units = Singleton<UnitManager>.Instance;
+            if (ready && units.PoliceCar.Concat(units.ArmoredCar).Any(u => !u.Dead && Vector3.Distance(u.Transform.position, Car.Transform.position) < 8f))
+                Click(Fight + "AnchorBottom/ButtonItem3");
+        },
     };
 
     /// <summary>Drives until the round stops (win or loss) or the time is up; returns the objective lines seen.</summary>
@@ -136,6 +145,7 @@ public class QuestTests : GameTest
     [InlineData(3, "ahead", "Goal: pick up items 1 / 3")]
     [InlineData(4, "ahead", "Goal: knock down trees 1 / 5")]
     [InlineData(7, "arrow", "Goal: deliver goods 0 / 1")]
+    [InlineData(6, "blast", "Goal: destroy police units 2 / 3")]
     [InlineData(9, "stop", "Goal: lure police cars into the water 0 / 1")]
     public void EachObjectiveIsMetFromTheTiles(int quest, string way, string progress)
     {

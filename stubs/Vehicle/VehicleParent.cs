@@ -1,7 +1,8 @@
 // Stand-in for the vehicle-physics package's VehicleParent: a plain car. Each fixed step the inputs
 // (throttle, brake, steer, e-brake) set the body's speed along its forward direction and turn it about
-// the up axis while it moves; the Rigidbody then carries it. All wheels are always on the ground; a car stops
-// against another vehicle it has run into.
+// the up axis while it moves; the Rigidbody then carries it. A car stops against another vehicle it has run into.
+// A car thrown up (e.g. by an explosion) has no wheel on the ground: it flies on and falls under gravity (only
+// here: the engine has none) until it is back at the height it took off from.
 using System;
 using UnityEngine;
 
@@ -31,8 +32,12 @@ public class VehicleParent : MonoBehaviour
     /// <summary>Signed speed along the body's forward direction (negative when reversing).</summary>
     public float localVelocity;
     public int groundedWheels = 4;
+    /// <summary>Downward acceleration in units/s² while the car is off the ground.</summary>
+    public float gravity = 9.81f;
 
     Rigidbody mBody;
+    bool mFlying;
+    float mGroundY;
 
     public void SetAccel(float f) { accelInput = Mathf.Clamp(f, -1f, 1f); }
     public void SetBrake(float f) { brakeInput = Mathf.Clamp01(f); }
@@ -44,8 +49,30 @@ public class VehicleParent : MonoBehaviour
         if (mBody == null) mBody = GetComponent<Rigidbody>();
         float dt = Time.fixedDeltaTime;
         Vector3 forward = transform.rotation * Vector3.forward;
+        if (mBody != null && !mBody.isKinematic && !mFlying && mBody.velocity.y > 0f)
+        {
+            mFlying = true;
+            mGroundY = transform.position.y;
+        }
+        if (mFlying)
+        {
+            Vector3 v = mBody.velocity;
+            v.y -= gravity * dt;
+            groundedWheels = 0;
+            if (transform.position.y + v.y * dt <= mGroundY)
+            {
+                transform.position = new Vector3(transform.position.x, mGroundY, transform.position.z);
+                v.y = 0f;
+                groundedWheels = 4;
+                mFlying = false;
+            }
+            mBody.velocity = v;
+            localVelocity = Vector3.Dot(v, forward);
+            velMag = v.magnitude;
+            return;
+        }
         float speed = mBody != null ? Vector3.Dot(mBody.velocity, forward) : localVelocity;
-        // Sideways and vertical motion (e.g. from an explosion) is worn away by the tyres' grip.
+        // Sideways motion (e.g. from a blast) is worn away by the tyres' grip.
         Vector3 slip = mBody != null ? (mBody.velocity - forward * speed) * Mathf.Clamp01(1f - slipDamping * dt) : Vector3.zero;
 
         // A negative throttle reverses; the brake slows toward rest and holds there.
