@@ -1,9 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Endless run (unlock, HUD, items, car skill, caught, result), after-run rewards, pause.</summary>
+/// <summary>Endless run (unlock, HUD, items, car skill, caught, what the tiles pay, result), after-run rewards, pause.</summary>
 public class EndlessTests : GameTest
 {
     const string Menu = "InGameMainWnd(Clone)/";
@@ -29,6 +30,34 @@ public class EndlessTests : GameTest
         EngineDriver.Key(KeyCode.D, false);
         Wait(0.5f);
         Assert.True(Window<FightLoseWnd>.Exist);
+    }
+
+    /// <summary>
+    /// Drives straight on, or with the keys along the delivery arrow, and notes what each coin, tree, police car in the
+    /// water and delivery paid in that frame: "coin|tree|water|delivery points gold".
+    /// </summary>
+    static List<string> Drive(bool arrow, float seconds)
+    {
+        GameLevel level = GameLevel.Instance;
+        Transform car = Singleton<UnitManager>.Instance.LocalPlayer.Transform;
+        var paid = new List<string>();
+        bool left = false, right = false;
+        for (int f = 0; f < seconds * 60; f++)
+        {
+            GameObject look = GameObject.Find("LookAt(Clone)");
+            float turn = arrow && look != null && look.activeInHierarchy ? Mathf.DeltaAngle(car.eulerAngles.y, look.transform.eulerAngles.y) : 0f;
+            if (left != turn < -10f) EngineDriver.Key(KeyCode.A, left = !left);
+            if (right != turn > 10f) EngineDriver.Key(KeyCode.D, right = !right);
+            int points = level.Fraction, gold = level.Money + level.QuestMoney;
+            int[] counts = { level.SceneGold, level.SceneTree, level.WaterCar, level.SceneGoods };
+            EngineDriver.Frame();
+            int[] now = { level.SceneGold, level.SceneTree, level.WaterCar, level.SceneGoods };
+            for (int i = 0; i < 4; i++)
+                if (now[i] > counts[i]) paid.Add($"{new[] { "coin", "tree", "water", "delivery" }[i]} {level.Fraction - points} {level.Money + level.QuestMoney - gold}");
+        }
+        if (left) EngineDriver.Key(KeyCode.A, false);
+        if (right) EngineDriver.Key(KeyCode.D, false);
+        return paid;
     }
 
     [Fact]
@@ -69,6 +98,22 @@ public class EndlessTests : GameTest
         Click(Fight + "AnchorBottomBotton/ButtonFire");
         Wait(1);
         Assert.True(EndlessLevel.Instance.UpdateLevelTime);
+    }
+
+    [Fact]
+    public void TheTilesPayCoinsRaisedByTheGoldSkillFivePointsATreeAndGoodsGoldAnd50ADelivery()
+    {
+        StartRun(d => { d.Role = 2; d.Cars.List.Add(new Item(2, 1, 1, 1)); });
+        GameLevel level = GameLevel.Instance;
+        Assert.Equal(3 * 10, level.Money);  // Tile_0's coins: PickGold
+        Click(Fight + "AnchorTopRight/ButtonItemCar");  // car 2's skill 202: gold +500‰
+        Assert.Equal(new[] { "coin 0 15", "coin 0 15", "tree 5 0", "coin 0 15" }, Drive(false, 4));
+        Assert.True(level.People);  // through the pick-up ring 60 ahead of the start
+        // Along the arrow to the drop-off three tiles on; a police car following through a water counts on the way.
+        Assert.Equal(new[] { "water 0 0", "delivery 50 100" }, Drive(true, 11));
+        Assert.Equal(Localization.Get("干的漂亮!老大很欣赏你!"), Text(Fight + "AnchorTop/LabelText"));
+        Assert.Equal((30000 + level.Money + level.QuestMoney).ToString(), Text(Fight + "AnchorTopLeft/ButtonGold/LabelGold"));
+        Assert.Equal(level.Fraction.ToString(), Text(Fight + "AnchorTopRight/LabelFraction"));
     }
 
     [Fact]

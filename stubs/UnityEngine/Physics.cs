@@ -38,11 +38,14 @@ namespace UnityEngine
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force); }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
         {
-            Vector3 from = explosionPosition - Vector3.up * upwardsModifier;
-            Vector3 d = transform.position - from;
+            // The reach (radius, falloff) is measured from the explosion itself; the upwards modifier only lowers the
+            // point the force pushes away from.
+            Vector3 e = transform.position - explosionPosition;
+            float reach = (float)Math.Sqrt(e.x * e.x + e.y * e.y + e.z * e.z);
+            if (explosionRadius > 0f && reach > explosionRadius) return;
+            float falloff = explosionRadius > 0f ? 1f - reach / explosionRadius : 1f;
+            Vector3 d = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
             float dist = (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
-            if (explosionRadius > 0f && dist > explosionRadius) return;
-            float falloff = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
             Vector3 dir = dist > 1e-5f ? d * (1f / dist) : Vector3.up;
             AddForce(dir * (explosionForce * falloff), mode);
         }
