@@ -88,9 +88,8 @@ public class QuestLevel : GameLevel {
     {
         // FightLoseWnd is open once the round has ended, as either the lose screen or the result
         // screen opened below. A second win call, such as a counter that keeps rising past its
-        // target, then pays nothing; nor does a count reached while the clock is stopped (before
-        // Fire, after a loss, or between Again and the reload).
-        if (!Window<FightLoseWnd>.Exist && mUpdateLevelTime)
+        // target, then pays nothing.
+        if (!Window<FightLoseWnd>.Exist)
         {
             if (Window<FightMainWnd>.Exist)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -43,6 +44,14 @@ public abstract class GameTest : IDisposable
     {
         EngineDriver.Start("Start");
         EngineDriver.Run(seconds);
+    }
+
+    /// <summary>Launches with the system language of a culture, as a device set to it.</summary>
+    protected void LaunchIn(string culture)
+    {
+        CultureInfo old = CultureInfo.CurrentUICulture;
+        CultureInfo.CurrentUICulture = new CultureInfo(culture);
+        try { Launch(); } finally { CultureInfo.CurrentUICulture = old; }
     }
 
     /// <summary>Launches and skips the new-player guide that a first launch shows over the menu.</summary>

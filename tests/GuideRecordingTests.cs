@@ -64,14 +64,13 @@ public class GuideRecordingTests : GameTest
         Assert.Contains(Debug.Lines, l => l.Contains("Can not find control in guide"));
         Assert.Equal(new[] { 1 }, Data.Guide);
     }
+
     /// <summary>A player past quest 12 opens the recording window from the endless HUD.</summary>
     void OpenRecording()
     {
         EveryplayWnd.IsShare = false;   // a static of the process, as on a fresh start
-        Launch();
-        Click(Guide + "ButtonSkip");
-        Data.Quest.AddRange(Enumerable.Range(1, 12));
-        MainScript.Instance.DBManager.Execute("UPDATE DBData SET Data = ? WHERE ID = ?", JsonUtility.ToJson(Data), SystemInfo.deviceUniqueIdentifier);
+        LaunchPastGuide();
+        Save(d => d.Quest.AddRange(Enumerable.Range(1, 12)));
         Click("InGameMainWnd(Clone)/AnchorBottomRight/ButtonEndless");
         Click("FightMainWnd(Clone)/AnchorBottomBotton/ButtonEveryplay");
     }
@@ -104,6 +103,7 @@ public class GuideRecordingTests : GameTest
         Assert.False(Shown("EveryplayWnd(Clone)"));
         Assert.True(Shown("FightMainWnd(Clone)/AnchorBottomBotton/ButtonEveryplay"));
     }
+
     [Fact]
     public void VideosReadShareableAfterARecordedRunEnded()
     {

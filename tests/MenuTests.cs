@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,13 +11,6 @@ public class MenuTests : GameTest
     const string Setup = "SetupWnd(Clone)/";
     const string Signin = "SigninWnd(Clone)/";
     const string Day1 = Signin + "Scroll View/ItemGrid/ItemControl(Clone)";
-
-    void LaunchIn(string culture)
-    {
-        CultureInfo old = CultureInfo.CurrentUICulture;
-        CultureInfo.CurrentUICulture = new CultureInfo(culture);
-        try { Launch(); } finally { CultureInfo.CurrentUICulture = old; }
-    }
 
     [Fact]
     public void FirstLaunchCreatesTheRecordInTheSystemLanguageAndTheSecondLoadsIt()

@@ -14,11 +14,8 @@ public class QuestTests : GameTest
     /// <summary>The quest list from the main menu, with the first quests finished (and gems) in the save.</summary>
     void OpenList(int done, int gem = 0)
     {
-        Launch();
-        Click("GuideWnd(Clone)/ButtonSkip");
-        Data.Quest.AddRange(Enumerable.Range(1, done));
-        Data.Gem = gem;
-        MainScript.Instance.DBManager.Execute("UPDATE DBData SET Data = ? WHERE ID = ?", JsonUtility.ToJson(Data), SystemInfo.deviceUniqueIdentifier);
+        LaunchPastGuide();
+        Save(d => { d.Quest.AddRange(Enumerable.Range(1, done)); d.Gem = gem; });
         Click("InGameMainWnd(Clone)/AnchorBottomRight/ButtonQuest");
         Wait(0.1f);
     }

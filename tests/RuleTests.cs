@@ -73,10 +73,9 @@ public class RuleTests : GameTest
         Assert.DoesNotContain(Debug.Lines, l => l.Contains("Exception"));
     }
 
-    static Unit LaunchedPlayer()
+    Unit LaunchedPlayer()
     {
-        EngineDriver.Start("Start");
-        Wait(1f);
+        Launch(1f);
         return Singleton<UnitManager>.Instance.LocalPlayer;
     }
 

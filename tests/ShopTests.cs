@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -109,9 +108,8 @@ public class ShopTests : GameTest
     [Fact]
     public void TraditionalChineseBuysEnglishPacksUnpaidFailsAndPaidAddsTheBonusOnce()
     {
-        CultureInfo culture = CultureInfo.CurrentUICulture;
-        CultureInfo.CurrentUICulture = new CultureInfo("zh-TW");
-        try { LaunchPastGuide(); } finally { CultureInfo.CurrentUICulture = culture; }
+        LaunchIn("zh-TW");
+        Click("GuideWnd(Clone)/ButtonSkip");
         Click(Menu + "ButtonShop");
         Click(Shop + "ToggleGem");
         Assert.Equal(3, Cells(Shop + "Scroll View/ItemGrid"));

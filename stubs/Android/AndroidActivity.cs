@@ -5,7 +5,7 @@
 // Ads: none is ready until one is requested (AdmobRequest; ready from the next frame); a ready rewarded ad (CommonDisplayAds on
 // platform 10), when shown, is used up and calls back "Ads" code 10. Billing answers "Pay" -18003 (failed)
 // unless NextPaymentPaid was set, then once "Pay" 0 with the product id. Leaderboard, notifications,
-// interstitials and analytics only log.
+// interstitials and analytics only log. Nothing else the game calls has an answer.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,11 +15,10 @@ using Object = UnityEngine.Object;
 
 public static class AndroidActivity
 {
-    public const int RewardedPlatform = 10;
-    public const int RewardedAdType = 1;
-    public const int CodeAdRewarded = 10;
-    public const int CodePaid = 0;
-    public const int CodePayFailed = -18003;
+    const int RewardedPlatform = 10;
+    const int CodeAdRewarded = 10;
+    const int CodePaid = 0;
+    const int CodePayFailed = -18003;
 
     /// <summary>Test switch: the next XiaoMipaySDK call succeeds (then it turns off again).</summary>
     public static bool NextPaymentPaid;
@@ -34,7 +33,7 @@ public static class AndroidActivity
     static AndroidActivity() { EngineDriver.OnReset += Reset; }
 
     /// <summary>Back to the first-launch state.</summary>
-    public static void Reset()
+    static void Reset()
     {
         NextPaymentPaid = false;
         LastUploadedScore = null;
@@ -43,7 +42,7 @@ public static class AndroidActivity
     }
 
     /// <summary>Entry from AndroidJavaObject.Call: runs the named method; the answer, if any, is returned.</summary>
-    public static object Invoke(string method, object[] args)
+    internal static object Invoke(string method, object[] args)
     {
         Calls.Add(method + "(" + string.Join(", ", args.Select(a => a?.ToString() ?? "null")) + ")");
         switch (method)
@@ -70,15 +69,6 @@ public static class AndroidActivity
             case "ShowNotification":
                 Debug.Log("Notification: " + string.Join(" | ", args));
                 return null;
-            case "XiaoMi_getPlatForm":
-                return 0;
-            case "XiaoMi_isViedoAdPlay":
-            case "XiaoMi_isInterstitialAdPlay":
-            case "UnityAdCanPlay":
-            case "RequestChartBoostViedoCanPlay":
-            case "VungleCanViedoPlay":
-            case "AcolconyCanViedoPlay":
-                return false;
             default:
                 // XiaoMiShowAds, login, exit, analytics (Umeng*): nothing to answer.
                 Debug.Log("AndroidActivity: " + method);
@@ -105,7 +95,7 @@ public static class AndroidActivity
             Debug.Log("Ads: no rewarded ad is ready");
             return;
         }
-        ReadyAds.Remove(ReadyAds.Contains(RewardedAdType) ? RewardedAdType : ReadyAds.First());
+        ReadyAds.Remove(ReadyAds.First());
         Callback("Ads", CodeAdRewarded, "rewarded");
     }
 
@@ -125,7 +115,7 @@ public static class AndroidActivity
     static Type sReceiverType;
 
     /// <summary>Sends the JSON to the active object holding XiaoMiCBMessage, as the SDK's UnitySendMessage would.</summary>
-    public static void Callback(string callbackType, int code, string data)
+    static void Callback(string callbackType, int code, string data)
     {
         string json = JsonConvert.SerializeObject(new Dictionary<string, object>
         {

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        protected readonly string mClassName;
+        readonly string mClassName;
 
         public AndroidJavaObject(string className) { mClassName = className; }
 

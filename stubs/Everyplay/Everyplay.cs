@@ -9,11 +9,6 @@ public static class Everyplay
     public static event Action RecordingStopped;
     public static event Action<bool> FaceCamRecordingPermission;
 
-    /// <summary>What IsRecordingSupported answers (a test may turn it off).</summary>
-    public static bool RecordingSupported = true;
-    /// <summary>What FaceCamRequestRecordingPermission grants.</summary>
-    public static bool FaceCamPermissionAnswer = true;
-
     static bool sRecording;
     static bool sFaceCamRunning;
     static bool sFaceCamPermitted;
@@ -22,7 +17,7 @@ public static class Everyplay
     static Everyplay() { EngineDriver.OnReset += Reset; }
 
     /// <summary>Back to the first-launch state, listeners dropped.</summary>
-    public static void Reset()
+    static void Reset()
     {
         RecordingStarted = null;
         RecordingStopped = null;
@@ -30,17 +25,15 @@ public static class Everyplay
         sRecording = false;
         sFaceCamRunning = false;
         sFaceCamPermitted = false;
-        RecordingSupported = true;
-        FaceCamPermissionAnswer = true;
     }
 
     public static bool IsRecording() => sRecording;
-    public static bool IsRecordingSupported() => RecordingSupported;
+    public static bool IsRecordingSupported() => true;
     public static bool FaceCamIsSessionRunning() => sFaceCamRunning;
 
     public static void StartRecording()
     {
-        if (sRecording || !RecordingSupported) return;
+        if (sRecording) return;
         sRecording = true;
         RecordingStarted?.Invoke();
     }
@@ -52,7 +45,7 @@ public static class Everyplay
         RecordingStopped?.Invoke();
     }
 
-    /// <summary>The answer comes on the next frame, as the SDK's message after its permission dialog does.</summary>
+    /// <summary>Permission is granted on the next frame, as the SDK's message after its permission dialog comes.</summary>
     public static void FaceCamRequestRecordingPermission()
     {
         new GameObject("EveryplayPermission").AddComponent<PermissionAnswer>();
@@ -63,8 +56,8 @@ public static class Everyplay
         void Update()
         {
             Destroy(gameObject);
-            sFaceCamPermitted = FaceCamPermissionAnswer;
-            FaceCamRecordingPermission?.Invoke(sFaceCamPermitted);
+            sFaceCamPermitted = true;
+            FaceCamRecordingPermission?.Invoke(true);
         }
     }
 

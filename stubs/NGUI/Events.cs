@@ -1,13 +1,11 @@
 // Replacement for NGUI's input components (UIButton, UIButtonMessage, UIEventListener, UIForwardEvents,
 // UIToggle, UIPlayTween): they react to the "OnClick" / "OnPress" messages the engine sends to a clicked
-// object, as the game's handlers expect. Written from the game's calls.
+// object, as the game's handlers expect (UIPlayTween only plays when called). Written from the game's calls.
 using UnityEngine;
 
 /// <summary>A button; whether it can be clicked is the enabled state of its object's collider.</summary>
 public class UIButton : MonoBehaviour
 {
-    public Color defaultColor = Color.white;
-
     public bool isEnabled
     {
         get
@@ -29,17 +27,13 @@ public class UIButtonMessage : MonoBehaviour
 {
     public GameObject target;
     public string functionName;
-    public bool includeChildren;
 
     void OnClick()
     {
         if (!enabled || string.IsNullOrEmpty(functionName))
             return;
         GameObject go = target != null ? target : gameObject;
-        if (includeChildren)
-            go.BroadcastMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-        else
-            go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }
 
@@ -74,7 +68,7 @@ public class UIEventListener : MonoBehaviour
     }
 }
 
-/// <summary>Passes the chosen input messages on to the target object.</summary>
+/// <summary>Passes the chosen clicks and presses on to the target object (the engine sends no drags).</summary>
 public class UIForwardEvents : MonoBehaviour
 {
     public GameObject target;
@@ -93,12 +87,6 @@ public class UIForwardEvents : MonoBehaviour
         if (enabled && onPress && target != null)
             target.SendMessage("OnPress", isPressed, SendMessageOptions.DontRequireReceiver);
     }
-
-    void OnDrag(Vector2 delta)
-    {
-        if (enabled && onDrag && target != null)
-            target.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
-    }
 }
 
 /// <summary>
@@ -109,7 +97,6 @@ public class UIForwardEvents : MonoBehaviour
 public class UIToggle : MonoBehaviour, IShowable
 {
     public int group;
-    public bool startsActive;
     private bool mValue;
 
     public bool value
@@ -134,12 +121,6 @@ public class UIToggle : MonoBehaviour, IShowable
         }
     }
 
-    void Awake()
-    {
-        if (startsActive)
-            value = true;
-    }
-
     void OnClick()
     {
         if (!enabled)
@@ -156,31 +137,17 @@ public class UIToggle : MonoBehaviour, IShowable
     }
 }
 
-/// <summary>Plays the tweeners of its target (own object when none), forward or in reverse; a click plays forward.</summary>
+/// <summary>Plays the tweeners of its object, forward or in reverse.</summary>
 public class UIPlayTween : MonoBehaviour
 {
-    public GameObject tweenTarget;
-    public int tweenGroup;
-    public bool includeChildren;
-
     public void Play(bool forward)
     {
-        GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.GetComponents<UITweener>();
-        foreach (UITweener tween in tweens)
+        foreach (UITweener tween in GetComponents<UITweener>())
         {
-            if (tween.tweenGroup != tweenGroup)
-                continue;
             if (forward)
                 tween.PlayForward();
             else
                 tween.PlayReverse();
         }
-    }
-
-    void OnClick()
-    {
-        if (enabled)
-            Play(true);
     }
 }

@@ -42,11 +42,7 @@ public static class Localization
         TextAsset asset = Resources.Load<TextAsset>("Localization");
         if (asset == null)
             return false;
-        byte[] bytes = asset.bytes;
-        string text = Encoding.UTF8.GetString(bytes ?? new byte[0]);
-        if (text.Length > 0 && text[0] == '\uFEFF')
-            text = text.Substring(1);
-        List<List<string>> rows = ParseCsv(text);
+        List<List<string>> rows = ParseCsv(asset.text);
         Dictionary<string, string[]> table = new Dictionary<string, string[]>();
         string[] languages = new string[0];
         for (int i = 0; i < rows.Count; i++)

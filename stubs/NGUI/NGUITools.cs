@@ -5,62 +5,35 @@ using Object = UnityEngine.Object;
 
 public static class NGUITools
 {
-    /// <summary>A new empty object under the parent, on the parent's layer.</summary>
-    public static GameObject AddChild(GameObject parent)
-    {
-        GameObject go = new GameObject("GameObject");
-        Place(go, parent);
-        return go;
-    }
-
     /// <summary>A clone of the prefab under the parent, at the parent's origin, on the parent's layer.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
         GameObject go = (GameObject)Object.Instantiate((Object)prefab);
-        Place(go, parent);
-        return go;
-    }
-
-    private static void Place(GameObject go, GameObject parent)
-    {
-        if (go == null || parent == null)
-            return;
+        if (parent == null)
+            return go;
         Transform t = go.transform;
         t.parent = parent.transform;
         t.localPosition = Vector3.zero;
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
         go.layer = parent.layer;
+        return go;
     }
 
-    /// <summary>Destroys an object; a GameObject (or a Transform's GameObject) leaves its parent at once.</summary>
+    /// <summary>Destroys a GameObject (or a Transform's GameObject); it leaves its parent at once.</summary>
     public static void Destroy(Object obj)
     {
         if (obj == null)
             return;
-        GameObject go = obj as GameObject;
-        if (go == null && obj is Transform)
-            go = ((Transform)obj).gameObject;
-        if (go != null)
-        {
-            go.transform.parent = null;
-            Object.Destroy(go);
-        }
-        else
-        {
-            Object.Destroy(obj);
-        }
+        GameObject go = obj is Transform t ? t.gameObject : (GameObject)obj;
+        go.transform.parent = null;
+        Object.Destroy(go);
     }
 
     public static void SetActive(GameObject go, bool state)
     {
         if (go != null)
             go.SetActive(state);
-    }
-
-    public static bool GetActive(GameObject go)
-    {
-        return go != null && go.activeInHierarchy;
     }
 
     /// <summary>Sets the layer of the object and all its descendants.</summary>
@@ -75,11 +48,6 @@ public static class NGUITools
     }
 
     /// <summary>The first T on the object or one of its parents, or null.</summary>
-    public static T FindInParents<T>(GameObject go) where T : Component
-    {
-        return go == null ? null : FindInParents<T>(go.transform);
-    }
-
     public static T FindInParents<T>(Transform t) where T : Component
     {
         for (; t != null; t = t.parent)
@@ -96,7 +64,7 @@ public static class NGUIMath
 {
     /// <summary>
     /// The box, in relativeTo's local space, around the active widgets of content and its descendants
-    /// (each width x height around its position); zero (centre and size) when there is none.
+    /// (each 100 x 100 around its position); zero (centre and size) when there is none.
     /// </summary>
     public static Bounds CalculateRelativeWidgetBounds(Transform relativeTo, Transform content)
     {
@@ -108,7 +76,7 @@ public static class NGUIMath
             {
                 if (!w.enabled)
                     continue;
-                float hw = w.width * 0.5f, hh = w.height * 0.5f;
+                const float hw = 50f, hh = 50f;
                 for (int corner = 0; corner < 4; corner++)
                 {
                     Vector3 p = ToSpace(w.transform, new Vector3(corner % 2 == 0 ? -hw : hw, corner < 2 ? -hh : hh, 0f), relativeTo);

@@ -2,27 +2,16 @@
 // they hold what the game sets; nothing is drawn. Written from the game's calls.
 using UnityEngine;
 
-/// <summary>Base of the drawn widgets: colour, size and depth as set.</summary>
+/// <summary>Base of the drawn widgets: a colour as set; each is 100 x 100 units (NGUIMath's bounds).</summary>
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
-    public int width = 100;
-    public int height = 100;
-    public int depth;
-
-    public float alpha
-    {
-        get { return color.a; }
-        set { Color c = color; c.a = value; color = c; }
-    }
 }
 
 /// <summary>A text widget; shows its text in double quotes.</summary>
 public class UILabel : UIWidget, IShowable
 {
     private string mText = "";
-    public int fontSize = 20;
-    public Color effectColor = Color.black;
 
     public string text
     {
@@ -36,11 +25,10 @@ public class UILabel : UIWidget, IShowable
     }
 }
 
-/// <summary>A sprite widget: the sprite's name, fill and colour.</summary>
+/// <summary>A sprite widget: the sprite's name and colour.</summary>
 public class UISprite : UIWidget
 {
     public string spriteName = "";
-    public float fillAmount = 1f;
 
     /// <summary>Would size the widget to the sprite's pixels; there are no pixels here.</summary>
     public void MakePixelPerfect()
@@ -51,15 +39,13 @@ public class UISprite : UIWidget
 /// <summary>A texture widget; its draw call exists while it is visible.</summary>
 public class UITexture : UIWidget
 {
-    public Texture mainTexture;
-
     public UIDrawCall drawCall
     {
         get
         {
             if (!enabled || !gameObject.activeInHierarchy)
                 return null;
-            UIPanel panel = NGUITools.FindInParents<UIPanel>(gameObject);
+            UIPanel panel = NGUITools.FindInParents<UIPanel>(transform);
             return new UIDrawCall { renderQueue = 3000 + (panel != null ? panel.depth : 0) };
         }
     }
@@ -68,14 +54,13 @@ public class UITexture : UIWidget
 /// <summary>The batch a widget is drawn in: only its render queue (3000 + the panel's depth).</summary>
 public class UIDrawCall
 {
-    public int renderQueue = 3000;
+    public int renderQueue;
 }
 
-/// <summary>A panel: draw order (depth) and alpha as set.</summary>
+/// <summary>A panel: draw order (depth) as set.</summary>
 public class UIPanel : MonoBehaviour
 {
     public int depth;
-    public float alpha = 1f;
 }
 
 /// <summary>A slider holding a value from 0 to 1 (0 until set); shows "slider 0.50".</summary>

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -15,44 +14,24 @@ namespace UnityEngine
         static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
         static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal static Component Create(Type type)
-        {
-            try { return (Component)Activator.CreateInstance(type, true); }
-            catch (MissingMethodException) { return (Component)RuntimeHelpers.GetUninitializedObject(type); }
-            catch (TargetInvocationException e) { throw e.InnerException ?? e; }
-        }
+        internal static Component Create(Type type) { return (Component)Activator.CreateInstance(type, true); }
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? pos, Quaternion? rot)
+        // The copy becomes a scene root at the original's world position and rotation.
+        internal static GameObject Instantiate(Object original)
         {
-            if (Object.IsDead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject srcGo = original as GameObject ?? (original as Component)?.m_GameObject;
-            if (srcGo == null)
-            {
-                var copy = (Object)s_MemberwiseClone.Invoke(original, null);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            if (!(original is GameObject srcGo) || Object.IsDead(srcGo)) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject clone = CloneTree(srcGo, map);
             foreach (var pair in new List<KeyValuePair<object, object>>(map))
-                if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)pair.Value, map);
+                if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map, 0);
             clone.name = srcGo.name + "(Clone)";
+            clone.m_Template = false;
             Transform t = clone.m_Transform, st = srcGo.m_Transform;
-            if (parent != null)
-            {
-                t.Link(parent, -1);
-                if (pos.HasValue) { t.position = pos.Value; t.rotation = rot.Value; }
-                else if (worldSpace) { t.position = st.position; t.rotation = st.rotation; }
-            }
-            else
-            {
-                clone.m_Template = false;
-                t.Link(null, -1);
-                t.m_LocalPosition = pos ?? st.position;
-                t.m_LocalRotation = rot ?? st.rotation;
-            }
+            t.Link(null, -1);
+            t.m_LocalPosition = st.position;
+            t.m_LocalRotation = st.rotation;
             EngineLoop.Refresh(clone);
-            return original is GameObject ? clone : (Object)map[original];
+            return clone;
         }
 
         // Builds the copy outside the scene (no life cycle yet).
@@ -99,7 +78,7 @@ namespace UnityEngine
                 || t == typeof(Transform) || t == typeof(GameObject) || t == typeof(object);
         }
 
-        internal static FieldInfo[] FieldsOf(Type type)
+        static FieldInfo[] FieldsOf(Type type)
         {
             if (s_Fields.TryGetValue(type, out FieldInfo[] fs)) return fs;
             var list = new List<FieldInfo>();
@@ -111,11 +90,11 @@ namespace UnityEngine
             return fs;
         }
 
-        internal static void CopyFields(object src, object dst, Dictionary<object, object> map)
+        static void CopyFields(object src, object dst, Dictionary<object, object> map, int depth)
         {
             foreach (FieldInfo f in FieldsOf(src.GetType()))
             {
-                object v = Map(f.GetValue(src), map, 0);
+                object v = Map(f.GetValue(src), map, depth);
                 if (v != Keep) f.SetValue(dst, v);
             }
         }
@@ -144,11 +123,7 @@ namespace UnityEngine
             if (t.IsSerializable && IsOwnAssembly(t.Assembly))
             {
                 object copy = s_MemberwiseClone.Invoke(v, null);
-                foreach (FieldInfo f in FieldsOf(t))
-                {
-                    object fv = Map(f.GetValue(v), map, depth + 1);
-                    if (fv != Keep) f.SetValue(copy, fv);
-                }
+                CopyFields(v, copy, map, depth + 1);
                 return copy;
             }
             return Keep;

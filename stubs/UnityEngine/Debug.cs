@@ -15,15 +15,10 @@ namespace UnityEngine
             Console.WriteLine(line);
         }
         public static void Log(object message) { Write("log", message); }
-        public static void Log(object message, Object context) { Write("log", message); }
-        public static void LogFormat(string format, params object[] args) { Write("log", string.Format(format, args)); }
         public static void LogWarning(object message) { Write("warning", message); }
-        public static void LogWarning(object message, Object context) { Write("warning", message); }
         public static void LogWarningFormat(string format, params object[] args) { Write("warning", string.Format(format, args)); }
         public static void LogError(object message) { Write("error", message); }
-        public static void LogError(object message, Object context) { Write("error", message); }
         public static void LogErrorFormat(string format, params object[] args) { Write("error", string.Format(format, args)); }
         public static void LogException(Exception exception) { Write("error", exception); }
-        public static void LogException(Exception exception, Object context) { Write("error", exception); }
     }
 }

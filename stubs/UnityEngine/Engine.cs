@@ -13,7 +13,6 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> PendingStart = new List<MonoBehaviour>();
         static readonly List<(Object obj, double due)> s_Destroys = new List<(Object, double)>();
         static string s_PendingScene;
-        static LoadSceneMode s_PendingMode;
         static double s_FixedAccum;
 
         // Calls a game method; an exception is logged (as Unity does) and the loop goes on.
@@ -68,16 +67,11 @@ namespace UnityEngine
         {
             if (Object.IsDead(obj)) return;
             if (obj is GameObject go) DestroyGameObject(go);
-            else if (obj is Component c) DestroyComponent(c);
-            else obj.m_Destroyed = true;
+            else DestroyComponent((Component)obj);
         }
         static void DestroyGameObject(GameObject go)
         {
-            if (go.m_Dying) return;   // being destroyed already
             List<GameObject> all = Subtree(go);
-            foreach (GameObject g in all) g.m_Dying = true;
-            foreach (GameObject g in all)
-                foreach (Component c in g.m_Components.ToArray()) if (c is MonoBehaviour mb) mb.m_Destroying = true;
             foreach (GameObject g in all)
                 foreach (Component c in g.m_Components.ToArray()) c.EngineDeactivate();
             foreach (GameObject g in all)
@@ -93,13 +87,12 @@ namespace UnityEngine
         }
         static void DestroyComponent(Component c)
         {
-            if (c is Transform) { Debug.LogError("Destroying the Transform component is not allowed."); return; }
-            if (c is MonoBehaviour mb) { if (mb.m_Destroying) return; mb.m_Destroying = true; }
             c.EngineDeactivate();
             c.EngineDestroy();
-            c.m_GameObject?.m_Components.Remove(c);
+            c.m_GameObject.m_Components.Remove(c);
             Forget(c);
         }
+        // Pending coroutines and invokes of a destroyed behaviour are dropped when they come due.
         static void Forget(Component c)
         {
             c.m_Destroyed = true;
@@ -107,8 +100,6 @@ namespace UnityEngine
             {
                 Live.Remove(mb);
                 mb.m_OnEnabled = false;
-                Invokes.Cancel(mb, null);
-                mb.StopAllCoroutines();
             }
             if (c is Collider col) Physics.s_Colliders.Remove(col);
             if (c is Rigidbody rb) Physics.s_Bodies.Remove(rb);
@@ -140,19 +131,17 @@ namespace UnityEngine
             Input.BeginFrame();
             Time.s_Delta = Time.FrameSeconds * Time.s_TimeScale;
             Time.s_Time += Time.s_Delta;
-            Time.s_Unscaled += Time.FrameSeconds;
             RunStarts();
             s_FixedAccum += Time.s_Delta;
-            while (s_FixedAccum >= Time.s_FixedDelta - 1e-7)
+            while (s_FixedAccum >= Time.FixedDelta - 1e-7)
             {
-                s_FixedAccum -= Time.s_FixedDelta;
-                Time.s_FixedTime += Time.s_FixedDelta;
+                s_FixedAccum -= Time.FixedDelta;
                 Time.s_InFixed = true;
                 try
                 {
                     RunStarts();
                     RunPhase(l => l.FixedUpdate);
-                    Physics.Step(Time.s_FixedDelta);
+                    Physics.Step(Time.FixedDelta);
                     Coroutines.RunKind(Coroutine.Wait.Fixed);
                 }
                 finally { Time.s_InFixed = false; }
@@ -180,13 +169,13 @@ namespace UnityEngine
             {
                 string scene = s_PendingScene;
                 s_PendingScene = null;
-                LoadSceneNow(scene, s_PendingMode);
+                LoadSceneNow(scene);
             }
         }
 
         // ---- scenes ----
-        internal static void RequestScene(string name, LoadSceneMode mode) { s_PendingScene = name; s_PendingMode = mode; }
-        internal static void LoadSceneNow(string name, LoadSceneMode mode)
+        internal static void RequestScene(string name) { s_PendingScene = name; }
+        internal static void LoadSceneNow(string name)
         {
             string text = Resources.ReadSceneList(name);
             if (text == null)
@@ -194,19 +183,17 @@ namespace UnityEngine
                 Debug.LogError("Scene '" + name + "' couldn't be loaded: no Scenes/" + name + ".scene in Resources.");
                 return;
             }
-            if (mode == LoadSceneMode.Single)
-                foreach (GameObject root in Roots.ToArray())
-                    if (!root.m_KeepOnLoad) DestroyNow(root);
+            foreach (GameObject root in Roots.ToArray())
+                if (!root.m_KeepOnLoad) DestroyNow(root);
             List<GameObject> roots = ViewParser.Parse(text, "Scenes/" + name, null);
-            SceneManager.s_Active = new Scene(name, ++SceneManager.s_Handles);
-            Time.s_LevelLoadTime = Time.s_Time;
+            SceneManager.s_Active = new Scene(name);
             foreach (GameObject r in roots)
             {
                 foreach (GameObject g in Subtree(r)) g.m_Template = false;
                 Roots.Add(r);
             }
             foreach (GameObject r in roots) Refresh(r);
-            SceneManager.RaiseLoaded(SceneManager.s_Active, mode);
+            SceneManager.RaiseLoaded(SceneManager.s_Active);
         }
 
         internal static void Reset()

@@ -1,6 +1,5 @@
 // Stand-in for Unity's player (UnityEngine): the only driver of the engine, used by the host and the tests.
 using System;
-using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -17,28 +16,15 @@ namespace UnityEngine
         public static void Reset()
         {
             EngineLoop.Reset();
-            ResetStatic("UnityEngine.PlayerPrefs");
-            try { OnReset?.Invoke(); }
-            catch (Exception e) { Debug.LogException(e); }
+            PlayerPrefs.Reload();
+            OnReset?.Invoke();
             Debug.Lines.Clear();
-        }
-
-        // Calls a parameterless static ResetCache/ClearCache/Reload/Reset method of a stand-in, if it has one.
-        static void ResetStatic(string typeName)
-        {
-            Type t = typeof(EngineDriver).Assembly.GetType(typeName);
-            if (t == null) return;
-            foreach (string name in new[] { "ResetCache", "ClearCache", "Reload", "Reset" })
-            {
-                MethodInfo m = t.GetMethod(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-                if (m != null) { m.Invoke(null, null); return; }
-            }
         }
 
         public static void Start(string firstScene)
         {
             Reset();
-            EngineLoop.LoadSceneNow(firstScene, SceneManagement.LoadSceneMode.Single);
+            EngineLoop.LoadSceneNow(firstScene);
             Frame();
         }
 
@@ -50,23 +36,15 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) EngineLoop.Frame();
         }
 
-        // A path under the "UI" or "HUD" object, e.g. "InGameMainWnd(Clone)/A/B" (a leading "UI/" or "HUD/" picks the root);
+        // A path under the "UI" or "HUD" object, e.g. "InGameMainWnd(Clone)/A/B";
         // "Name#2" in a path is the second child of that name (rows cloned from one template share it).
         public static GameObject Find(string path)
         {
             if (string.IsNullOrEmpty(path)) return null;
-            path = path.Trim('/');
             foreach (string rootName in new[] { "UI", "HUD" })
             {
                 GameObject root = GameObject.Find(rootName);
-                if (root == null) continue;
-                if (path == rootName) return root;
-                if (path.StartsWith(rootName + "/")) return FindUnder(root.transform, path.Substring(rootName.Length + 1));
-            }
-            foreach (string rootName in new[] { "UI", "HUD" })
-            {
-                GameObject root = GameObject.Find(rootName);
-                GameObject found = root == null ? null : FindUnder(root.transform, path);
+                GameObject found = root == null ? null : FindUnder(root.transform, path.Trim('/'));
                 if (found != null) return found;
             }
             return null;

@@ -14,15 +14,9 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_Template;     // part of a prefab template: outside the scene, no life cycle
         internal bool m_KeepOnLoad;   // DontDestroyOnLoad (meaningful on roots)
-        internal bool m_Dying;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool template)
         {
             this.name = name;
@@ -60,27 +54,23 @@ namespace UnityEngine
         }
 
         // ---- components ----
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type componentType)
+        public T AddComponent<T>() where T : Component
         {
-            if (m_Destroyed) return null;
-            return AddComponentInternal(componentType, true, true);
+            return m_Destroyed ? null : (T)AddComponentInternal(typeof(T), true, true);
         }
         internal Component AddComponentInternal(Type type, bool required, bool lifeCycle)
         {
-            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type == typeof(Transform))
-            {
-                Debug.LogError("AddComponent: cannot add " + type);
-                return null;
-            }
-            if (required)
-                foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                    foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                        if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponentInternal(req, true, lifeCycle);
+            if (required) AddRequired(type, lifeCycle);
             Component c = Cloner.Create(type);
             Attach(c);
             if (lifeCycle && Live) c.EngineActivate();
             return c;
+        }
+        // Adds what the component type's [RequireComponent] names, where this object has none of that type yet.
+        internal void AddRequired(Type type, bool lifeCycle)
+        {
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(rc.m_Type) == null) AddComponentInternal(rc.m_Type, true, lifeCycle);
         }
         internal void Attach(Component c)
         {
@@ -104,40 +94,16 @@ namespace UnityEngine
                 if (!c.m_Destroyed && c is T t) list.Add(t);
             return list.ToArray();
         }
-        public Component[] GetComponents(Type type)
+        public T GetComponentInChildren<T>()
         {
-            var list = new List<Component>();
-            foreach (Component c in m_Components)
-                if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
+            T[] all = GetComponentsInChildren<T>();
+            return all.Length > 0 ? all[0] : default(T);
         }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy) return null;
-            Component c = GetComponent(type);
-            if (c != null) return c;
-            foreach (Transform child in m_Transform.m_Children.ToArray())
-            {
-                c = child.m_GameObject.GetComponentInChildren(type, includeInactive);
-                if (c != null) return c;
-            }
-            return null;
-        }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
             CollectInChildren(list, includeInactive);
             return list.ToArray();
-        }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            var list = new List<Component>();
-            CollectInChildren(list, includeInactive);
-            return list.FindAll(type.IsInstanceOfType).ToArray();
         }
         void CollectInChildren<T>(List<T> list, bool includeInactive)
         {
@@ -146,29 +112,18 @@ namespace UnityEngine
             foreach (Transform child in m_Transform.m_Children.ToArray())
                 child.m_GameObject.CollectInChildren(list, includeInactive);
         }
-        public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
-        public T GetComponentInParent<T>(bool includeInactive) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
-        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
-        public Component GetComponentInParent(Type type, bool includeInactive)
+        public T GetComponentInParent<T>(bool includeInactive)
         {
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
             {
                 if (!includeInactive && !t.m_GameObject.activeInHierarchy) continue;
-                Component c = t.m_GameObject.GetComponent(type);
-                if (c != null) return c;
+                Component c = t.m_GameObject.GetComponent(typeof(T));
+                if (c != null) return (T)(object)c;
             }
-            return null;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.m_GameObject.activeInHierarchy) list.AddRange(t.m_GameObject.GetComponents<T>());
-            return list.ToArray();
+            return default(T);
         }
 
         // ---- messages ----
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -177,9 +132,6 @@ namespace UnityEngine
             if (!got && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
             bool got = Broadcast(this, methodName, parameter);
@@ -193,52 +145,14 @@ namespace UnityEngine
                 if (!child.m_GameObject.m_Destroyed) got |= Broadcast(child.m_GameObject, methodName, parameter);
             return got;
         }
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool got = false;
-            for (Transform t = m_Transform; t != null; t = t.m_Parent) got |= Messages.Send(t.m_GameObject, methodName, value);
-            if (!got && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-        }
 
         // ---- finding ----
-        // A plain name matches any active scene object; "a/b" matches b under a parent named a; "/a/b" starts at a root.
+        // The first active scene object of that name.
         public static GameObject Find(string name)
         {
-            if (string.IsNullOrEmpty(name)) return null;
-            bool rooted = name.StartsWith("/");
-            string[] parts = name.Trim('/').Split('/');
             foreach (GameObject go in EngineLoop.AllSceneObjects())
-            {
-                if (go.name != parts[parts.Length - 1] || !go.activeInHierarchy) continue;
-                Transform t = go.m_Transform;
-                bool ok = true;
-                for (int i = parts.Length - 2; i >= 0 && ok; i--)
-                {
-                    t = t.m_Parent;
-                    ok = t != null && t.m_GameObject.name == parts[i];
-                }
-                if (ok && rooted && t.m_Parent != null) ok = false;
-                if (ok) return go;
-            }
+                if (go.name == name && go.activeInHierarchy) return go;
             return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in EngineLoop.AllSceneObjects())
-                if (go.m_Tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.AllSceneObjects())
-                if (go.m_Tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
         }
     }
 

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        internal bool m_Awoken, m_Started, m_OnEnabled, m_Destroying;
+        internal bool m_Awoken, m_Started, m_OnEnabled;
         internal LifeCycle m_Life;
         internal LifeCycle Life { get { return m_Life ?? (m_Life = LifeCycle.Of(GetType())); } }
 
@@ -41,7 +41,7 @@ namespace UnityEngine
         internal override void EngineDeactivate()
         {
             if (m_OnEnabled) Disable();
-            StopAllCoroutines();
+            Coroutines.StopAll(this);
         }
         internal override void EnabledChanged()
         {
@@ -61,9 +61,8 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
             MethodInfo m = Messages.Pick(Messages.Find(GetType(), methodName), value, out bool withArg);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
@@ -72,30 +71,21 @@ namespace UnityEngine
                 return null;
             }
             if (!CanStart()) return null;
-            var routine = (IEnumerator)EngineLoop.Call(m, this, withArg ? new[] { value } : null);
-            return routine == null ? null : Coroutines.Start(this, routine, methodName);
+            return Coroutines.Start(this, (IEnumerator)EngineLoop.Call(m, this, withArg ? new[] { value } : null));
         }
         internal bool CanStart()
         {
-            if (m_Destroyed || m_GameObject == null || !m_GameObject.Live)
+            if (m_Destroyed || !m_GameObject.Live)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return false;
             }
             return true;
         }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.m_Routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
-        public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.m_MethodName == methodName); }
-        public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
         // ---- Invoke (scaled time) ----
         public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Invokes.Cancel(this, null); }
-        public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-        public bool IsInvoking() { return Invokes.Has(this, null); }
-        public bool IsInvoking(string methodName) { return Invokes.Has(this, methodName); }
     }
 
     // The life-cycle methods of one MonoBehaviour class (private ones and base-class ones too), found once.
@@ -143,18 +133,6 @@ namespace UnityEngine
                 return;
             }
             s_List.Add(new Entry { Owner = owner, Name = name, Due = Time.s_Time + Math.Max(0f, time), Rate = rate });
-        }
-        internal static void Cancel(MonoBehaviour owner, string name)
-        {
-            foreach (Entry e in s_List)
-                if (e.Owner == (object)owner && (name == null || e.Name == name)) e.Done = true;
-            s_List.RemoveAll(e => e.Done);
-        }
-        internal static bool Has(MonoBehaviour owner, string name)
-        {
-            foreach (Entry e in s_List)
-                if (!e.Done && e.Owner == (object)owner && (name == null || e.Name == name)) return true;
-            return false;
         }
         // Due calls run even on an inactive object; a destroyed owner drops them.
         internal static void Run()

@@ -1,43 +1,24 @@
-// Stand-in for Unity's physics (UnityEngine): Rigidbody moved by velocity each fixed step, box/sphere colliders as world
-// AABBs, trigger/collision enter/exit messages, Physics.OverlapSphere. No gravity, no solver.
+// Stand-in for Unity's physics (UnityEngine): Rigidbody moved by velocity each fixed step, box colliders as world
+// AABBs, trigger/collision enter messages, Physics.OverlapSphere. No gravity, no solver.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; } = Vector3.zero;
         public Vector3 angularVelocity { get; set; } = Vector3.zero;   // degrees per second
         public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
-        public float mass { get; set; } = 1f;
         public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
         public void MovePosition(Vector3 position) { transform.position = position; }
         public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
+        // A force over one fixed step on a body of mass 1.
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
         {
             if (isKinematic) return;
-            float m = mass > 0f ? mass : 1f;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity = velocity + force * (Time.s_FixedDelta / m); break;
-                case ForceMode.Acceleration: velocity = velocity + force * Time.s_FixedDelta; break;
-                case ForceMode.Impulse: velocity = velocity + force * (1f / m); break;
-                default: velocity = velocity + force; break;
-            }
-        }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force); }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force); }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
-        {
             // The reach (radius, falloff) is measured from the explosion itself; the upwards modifier only lowers the
             // point the force pushes away from.
             Vector3 e = transform.position - explosionPosition;
@@ -47,7 +28,7 @@ namespace UnityEngine
             Vector3 d = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
             float dist = (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
             Vector3 dir = dist > 1e-5f ? d * (1f / dist) : Vector3.up;
-            AddForce(dir * (explosionForce * falloff), mode);
+            velocity = velocity + dir * (explosionForce * falloff * Time.FixedDelta);
         }
     }
 
@@ -55,10 +36,9 @@ namespace UnityEngine
     {
         internal static int s_NextId;
         internal readonly int m_Id = ++s_NextId;
-        bool m_Enabled = true;
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody { get { return m_GameObject?.GetComponentInParent<Rigidbody>(true); } }
+        internal Rigidbody attachedRigidbody { get { return m_GameObject.GetComponentInParent<Rigidbody>(true); } }
         internal virtual void LocalBox(out Vector3 center, out Vector3 size) { center = Vector3.zero; size = Vector3.one; }
 
         // World axis-aligned box of the (rotated, scaled) local box.
@@ -86,33 +66,16 @@ namespace UnityEngine
         internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = size; }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-        internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = new Vector3(radius * 2f, radius * 2f, radius * 2f); }
-    }
-
     public class Collision
     {
-        internal Collision(Collider other, Collider self)
-        {
-            collider = other;
-            rigidbody = other.attachedRigidbody;
-            Rigidbody mine = self.attachedRigidbody;
-            relativeVelocity = (rigidbody != null ? rigidbody.velocity : Vector3.zero) - (mine != null ? mine.velocity : Vector3.zero);
-        }
-        public Collider collider { get; }
-        public Rigidbody rigidbody { get; }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Vector3 relativeVelocity { get; }
+        readonly Collider m_Other;
+        internal Collision(Collider other) { m_Other = other; }
+        public GameObject gameObject { get { return m_Other.gameObject; } }
+        public Transform transform { get { return m_Other.transform; } }
     }
 
     public static class Physics
     {
-        public const int AllLayers = -1;
-        public const int DefaultRaycastLayers = -5;
         internal static readonly List<Collider> s_Colliders = new List<Collider>();
         internal static readonly List<Rigidbody> s_Bodies = new List<Rigidbody>();
         static HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
@@ -165,17 +128,15 @@ namespace UnityEngine
             HashSet<(Collider, Collider)> before = s_Touching;
             s_Touching = now;
             foreach (var p in now)
-                if (!before.Contains(p)) Notify(p.Item1, p.Item2, true);
-            foreach (var p in before)
-                if (!now.Contains(p) && !p.Item1.m_Destroyed && !p.Item2.m_Destroyed) Notify(p.Item1, p.Item2, false);
+                if (!before.Contains(p)) Enter(p.Item1, p.Item2);
         }
 
-        static void Notify(Collider a, Collider b, bool enter)
+        static void Enter(Collider a, Collider b)
         {
             bool trigger = a.isTrigger || b.isTrigger;
-            string msg = (trigger ? "OnTrigger" : "OnCollision") + (enter ? "Enter" : "Exit");
-            Send(a, msg, trigger ? (object)b : new Collision(b, a));
-            Send(b, msg, trigger ? (object)a : new Collision(a, b));
+            string msg = trigger ? "OnTriggerEnter" : "OnCollisionEnter";
+            Send(a, msg, trigger ? (object)b : new Collision(b));
+            Send(b, msg, trigger ? (object)a : new Collision(a));
         }
         static void Send(Collider self, string msg, object arg)
         {
@@ -186,8 +147,7 @@ namespace UnityEngine
             if (rb != null && rb.m_GameObject != go) Messages.Send(rb.m_GameObject, msg, arg);
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
         {
             var list = new List<Collider>();
             foreach (Collider c in s_Colliders)

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -21,53 +20,34 @@ namespace UnityEngine
             }
         }
 
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static Object Load(string path, Type systemTypeInstance)
+        // A view (GameObject), a TextAsset or an AudioClip placeholder; null when the file is missing.
+        public static T Load<T>(string path) where T : Object
         {
             if (string.IsNullOrEmpty(path)) return null;
-            Type type = systemTypeInstance ?? typeof(Object);
-            path = path.Replace('\\', '/').Trim('/');
-            if (s_Cache.TryGetValue((type, path), out Object cached) && !Object.IsDead(cached)) return cached;
-            Object result = null;
-            bool wantsView = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || type == typeof(Object);
-            if (wantsView)
+            if (s_Cache.TryGetValue((typeof(T), path), out Object cached) && !Object.IsDead(cached)) return (T)cached;
+            Object result;
+            if (typeof(T) == typeof(GameObject))
             {
-                GameObject view = LoadView(path);
-                if (view != null) result = type == typeof(GameObject) || type == typeof(Object) ? view : (Object)view.GetComponent(type);
+                string view = FindFile(path, ".view");
+                if (view == null) return null;
+                List<GameObject> roots = ViewParser.Parse(File.ReadAllText(view), path, LastSegment(path));
+                if (roots.Count == 0) return null;
+                result = roots[0];
             }
-            if (result == null && (type == typeof(Object) || !wantsView) && !type.IsAbstract)
+            else
             {
-                string file = FindFile(path, false);
-                if (file != null)
-                {
-                    if (type == typeof(Object) || type == typeof(TextAsset))
-                    {
-                        result = new TextAsset { bytes = File.ReadAllBytes(file) };
-                    }
-                    else result = (Object)Activator.CreateInstance(type, true);
-                    result.name = LastSegment(path);
-                }
+                string file = FindFile(path, null);
+                if (file == null) return null;
+                result = typeof(T) == typeof(TextAsset) ? new TextAsset { bytes = File.ReadAllBytes(file) } : (Object)Activator.CreateInstance(typeof(T), true);
+                result.name = LastSegment(path);
             }
-            if (result != null) s_Cache[(type, path)] = result;
-            return result;
-        }
-
-        static GameObject LoadView(string path)
-        {
-            if (s_Cache.TryGetValue((typeof(GameObject), path), out Object cached) && !Object.IsDead(cached)) return (GameObject)cached;
-            string file = FindFile(path, true);
-            if (file == null) return null;
-            List<GameObject> roots = ViewParser.Parse(File.ReadAllText(file), path, LastSegment(path));
-            if (roots.Count == 0) return null;
-            if (roots.Count > 1) Debug.LogWarning("View " + path + " has more than one root; the first is used.");
-            s_Cache[(typeof(GameObject), path)] = roots[0];
-            return roots[0];
+            s_Cache[(typeof(T), path)] = result;
+            return (T)result;
         }
 
         internal static string ReadSceneList(string name)
         {
-            string file = FindFile("Scenes/" + name, true, ".scene");
+            string file = FindFile("Scenes/" + name, ".scene");
             return file == null ? null : File.ReadAllText(file);
         }
 
@@ -91,25 +71,19 @@ namespace UnityEngine
 
         static string LastSegment(string path) { int i = path.LastIndexOf('/'); return i < 0 ? path : path.Substring(i + 1); }
 
-        // The file for a resource path: a view (.view, or the given extension) or any other asset file; exact name first, then ignoring case.
-        static string FindFile(string path, bool view, string ext = ".view")
+        // The file for a resource path: with the given extension, or (ext null) any other asset file.
+        static string FindFile(string path, string ext)
         {
-            string dir = Path.Combine(RootDir, Path.GetDirectoryName(path) ?? "");
+            string dir = Path.Combine(RootDir, Path.GetDirectoryName(path));
             string name = Path.GetFileName(path);
             if (!Directory.Exists(dir)) return null;
-            string loose = null;
-            string[] files = Directory.GetFiles(dir);
-            Array.Sort(files, StringComparer.Ordinal);
-            foreach (string f in files)
+            foreach (string f in Directory.GetFiles(dir, name + ".*"))
             {
-                string e = Path.GetExtension(f).ToLowerInvariant();
-                bool fits = view ? e == ext : e != ".view" && e != ".scene" && e != ".meta";
-                if (!fits) continue;
-                string n = Path.GetFileNameWithoutExtension(f);
-                if (n == name) return f;
-                if (loose == null && string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) loose = f;
+                string e = Path.GetExtension(f);
+                bool fits = ext != null ? e == ext : e != ".view" && e != ".scene";
+                if (fits && Path.GetFileNameWithoutExtension(f) == name) return f;
             }
-            return loose;
+            return null;
         }
     }
 }

@@ -5,9 +5,10 @@ using UnityEngine;
 
 public class FollowAI : MonoBehaviour
 {
-    public Transform target;
     /// <summary>Angle off the target, in degrees, at which the steering is full.</summary>
-    public float fullSteerAngle = 30f;
+    const float FullSteerAngle = 30f;
+
+    Transform target;
 
     VehicleParent mVehicle;
 
@@ -25,7 +26,7 @@ public class FollowAI : MonoBehaviour
         }
         Vector3 local = Quaternion.Inverse(transform.rotation) * (target.position - transform.position);
         float angle = (float)(Math.Atan2(local.x, local.z) * Mathf.Rad2Deg);
-        mVehicle.SetSteer(Mathf.Clamp(angle / fullSteerAngle, -1f, 1f));
+        mVehicle.SetSteer(Mathf.Clamp(angle / FullSteerAngle, -1f, 1f));
         mVehicle.SetAccel(1f);
         mVehicle.SetBrake(0f);
     }

@@ -7,7 +7,7 @@ public class GearboxTransmission : MonoBehaviour
 {
     public int currentGear = 1;
     /// <summary>Number of forward gears, spread evenly up to the top speed.</summary>
-    public int forwardGears = 5;
+    const int ForwardGears = 5;
 
     VehicleParent mVehicle;
 
@@ -20,8 +20,8 @@ public class GearboxTransmission : MonoBehaviour
         else if (speed < 0.5f) currentGear = 1;
         else
         {
-            float step = Math.Max(1f, mVehicle.topSpeed) / forwardGears;
-            currentGear = 2 + Math.Min(forwardGears - 1, (int)(speed / step));
+            float step = VehicleParent.TopSpeed / ForwardGears;
+            currentGear = 2 + Math.Min(ForwardGears - 1, (int)(speed / step));
         }
     }
 }

@@ -9,32 +9,31 @@ using UnityEngine;
 public class VehicleParent : MonoBehaviour
 {
     /// <summary>Forward top speed in units per second (reverse reaches a third of it).</summary>
-    public float topSpeed = 30f;
+    internal const float TopSpeed = 30f;
     /// <summary>Throttle gain in units/s² (top speed in about two seconds).</summary>
-    public float acceleration = 15f;
+    const float Acceleration = 15f;
     /// <summary>Slowing in units/s² when braking against the motion.</summary>
-    public float brakeDeceleration = 30f;
+    const float BrakeDeceleration = 30f;
     /// <summary>Slowing in units/s² with no input.</summary>
-    public float coastDeceleration = 4f;
-    /// <summary>Turn rate in degrees per second at full steer and at least minTurnSpeed.</summary>
-    public float turnRate = 90f;
-    public float minTurnSpeed = 5f;
+    const float CoastDeceleration = 4f;
+    /// <summary>Turn rate in degrees per second at full steer and at least MinTurnSpeed.</summary>
+    const float TurnRate = 90f;
+    const float MinTurnSpeed = 5f;
     /// <summary>How fast sideways motion dies out (per second).</summary>
-    public float slipDamping = 3f;
-
-    public float accelInput;
-    public float brakeInput;
-    public float steerInput;
-    public float ebrakeInput;
+    const float SlipDamping = 3f;
+    /// <summary>Downward acceleration in units/s² while the car is off the ground.</summary>
+    const float Gravity = 9.81f;
 
     /// <summary>Current speed (magnitude of the velocity).</summary>
     public float velMag;
     /// <summary>Signed speed along the body's forward direction (negative when reversing).</summary>
     public float localVelocity;
     public int groundedWheels = 4;
-    /// <summary>Downward acceleration in units/s² while the car is off the ground.</summary>
-    public float gravity = 9.81f;
 
+    float accelInput;
+    float brakeInput;
+    float steerInput;
+    float ebrakeInput;
     Rigidbody mBody;
     bool mFlying;
     float mGroundY;
@@ -57,7 +56,7 @@ public class VehicleParent : MonoBehaviour
         if (mFlying)
         {
             Vector3 v = mBody.velocity;
-            v.y -= gravity * dt;
+            v.y -= Gravity * dt;
             groundedWheels = 0;
             if (transform.position.y + v.y * dt <= mGroundY)
             {
@@ -73,23 +72,23 @@ public class VehicleParent : MonoBehaviour
         }
         float speed = mBody != null ? Vector3.Dot(mBody.velocity, forward) : localVelocity;
         // Sideways motion (e.g. from a blast) is worn away by the tyres' grip.
-        Vector3 slip = mBody != null ? (mBody.velocity - forward * speed) * Mathf.Clamp01(1f - slipDamping * dt) : Vector3.zero;
+        Vector3 slip = mBody != null ? (mBody.velocity - forward * speed) * Mathf.Clamp01(1f - SlipDamping * dt) : Vector3.zero;
 
         // A negative throttle reverses; the brake slows toward rest and holds there.
         float drive = accelInput > 0 ? Mathf.Max(0f, accelInput - brakeInput) : accelInput;
-        float target = drive >= 0 ? drive * topSpeed : drive * topSpeed / 3f;
+        float target = drive >= 0 ? drive * TopSpeed : drive * TopSpeed / 3f;
         float rate;
-        if (ebrakeInput > 0) { target = 0; rate = brakeDeceleration * ebrakeInput; }
-        else if (drive == 0) rate = brakeInput > 0 ? brakeDeceleration * brakeInput : coastDeceleration;
-        else if (speed * target < 0 || Math.Abs(target) < Math.Abs(speed)) rate = brakeDeceleration;
-        else rate = acceleration;
+        if (ebrakeInput > 0) { target = 0; rate = BrakeDeceleration * ebrakeInput; }
+        else if (drive == 0) rate = brakeInput > 0 ? BrakeDeceleration * brakeInput : CoastDeceleration;
+        else if (speed * target < 0 || Math.Abs(target) < Math.Abs(speed)) rate = BrakeDeceleration;
+        else rate = Acceleration;
         speed = Mathf.MoveTowards(speed, target, rate * dt);
         // The engine has no solver: a car that has run into another vehicle stops against it.
         if (speed != 0 && Blocked(forward * Math.Sign(speed))) speed = 0;
 
         // Turning needs motion; it reverses direction when going backwards.
-        float grip = Mathf.Clamp01(Math.Abs(speed) / minTurnSpeed) * Math.Sign(speed);
-        float yaw = steerInput * turnRate * grip * dt;
+        float grip = Mathf.Clamp01(Math.Abs(speed) / MinTurnSpeed) * Math.Sign(speed);
+        float yaw = steerInput * TurnRate * grip * dt;
         if (yaw != 0)
         {
             transform.rotation = Quaternion.AngleAxis(yaw, Vector3.up) * transform.rotation;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's TextAsset, Texture and Material (UnityEngine): plain assets that hold their data.
+// Stand-in for Unity's TextAsset and Material (UnityEngine): plain assets that hold their data.
 using System;
 using System.Text;
 
@@ -8,13 +8,10 @@ namespace UnityEngine
     {
         byte[] mBytes = Array.Empty<byte>();
 
-        public TextAsset() { }
-        public TextAsset(string text) { this.text = text; }
-
         /// <summary>A fresh copy each time, as in Unity (TableManager unscrambles it in place).</summary>
         public byte[] bytes { get => (byte[])mBytes.Clone(); set => mBytes = value ?? Array.Empty<byte>(); }
 
-        /// <summary>The bytes as UTF-8 (without a byte-order mark); setting it sets the bytes.</summary>
+        /// <summary>The bytes as UTF-8 (without a byte-order mark).</summary>
         public string text
         {
             get
@@ -22,22 +19,7 @@ namespace UnityEngine
                 int skip = mBytes.Length >= 3 && mBytes[0] == 0xEF && mBytes[1] == 0xBB && mBytes[2] == 0xBF ? 3 : 0;
                 return Encoding.UTF8.GetString(mBytes, skip, mBytes.Length - skip);
             }
-            set => mBytes = Encoding.UTF8.GetBytes(value ?? "");
         }
-
-        public override string ToString() => text;
-    }
-
-    public class Texture : Object
-    {
-        public int width = 2;
-        public int height = 2;
-    }
-
-    public class Texture2D : Texture
-    {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class Material : Object
@@ -45,7 +27,6 @@ namespace UnityEngine
         public Color color = Color.white;
         /// <summary>Unity gives the shader's queue (2000 for opaque geometry) until one is set.</summary>
         public int renderQueue = 2000;
-        public Texture mainTexture;
 
         public Material() { }
 
@@ -54,7 +35,6 @@ namespace UnityEngine
             name = source.name;
             color = source.color;
             renderQueue = source.renderQueue;
-            mainTexture = source.mainTexture;
         }
     }
 }

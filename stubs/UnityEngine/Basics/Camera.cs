@@ -10,16 +10,9 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public float orthographicSize = 5f;
         public bool orthographic;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
-        public int cullingMask = -1;
-        public Color backgroundColor = Color.black;
         public Rect pixelRect = new Rect(0, 0, 1280, 720);
 
-        public float aspect => pixelRect.height > 0 ? pixelRect.width / pixelRect.height : 1f;
-        public int pixelWidth => (int)pixelRect.width;
-        public int pixelHeight => (int)pixelRect.height;
+        float aspect => pixelRect.height > 0 ? pixelRect.width / pixelRect.height : 1f;
 
         /// <summary>The first enabled camera tagged MainCamera, if the engine can list objects.</summary>
         public static Camera main

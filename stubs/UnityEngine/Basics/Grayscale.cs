@@ -4,9 +4,5 @@ using UnityEngine;
 
 namespace UnityStandardAssets.ImageEffects
 {
-    public class Grayscale : MonoBehaviour
-    {
-        public Texture textureRamp;
-        public float rampOffset;
-    }
+    public class Grayscale : MonoBehaviour { }
 }

@@ -31,29 +31,21 @@ namespace UnityEngine
             }
         }
 
-        static void Set(string key, JToken value) { Values[key] = value; Save(); }
-
-        public static void SetInt(string key, int value) => Set(key, new JValue(value));
-        public static void SetFloat(string key, float value) => Set(key, new JValue((double)value));
-        public static void SetString(string key, string value) => Set(key, new JValue(value ?? ""));
-
-        public static int GetInt(string key, int defaultValue = 0) =>
-            Values.TryGetValue(key, out var t) && t.Type == JTokenType.Integer ? t.Value<int>() : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            Values.TryGetValue(key, out var t) && t.Type == JTokenType.Float ? t.Value<float>() : defaultValue;
-        public static string GetString(string key, string defaultValue = "") =>
-            Values.TryGetValue(key, out var t) && t.Type == JTokenType.String ? t.Value<string>() : defaultValue;
-
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
-
-        public static void Save()
+        static void Set(string key, JToken value)
         {
+            Values[key] = value;
             var obj = new JObject();
             foreach (var kv in Values) obj[kv.Key] = kv.Value;
             Directory.CreateDirectory(Path.GetDirectoryName(sFile));
             File.WriteAllText(sFile, obj.ToString(Formatting.Indented));
         }
+
+        public static void SetInt(string key, int value) => Set(key, new JValue(value));
+        public static void SetString(string key, string value) => Set(key, new JValue(value ?? ""));
+
+        public static int GetInt(string key) =>
+            Values.TryGetValue(key, out var t) && t.Type == JTokenType.Integer ? t.Value<int>() : 0;
+        public static string GetString(string key) =>
+            Values.TryGetValue(key, out var t) && t.Type == JTokenType.String ? t.Value<string>() : "";
     }
 }

@@ -24,8 +24,5 @@ namespace UnityEngine
                 return sId;
             }
         }
-
-        public static string deviceModel => "PC";
-        public static string operatingSystem => Environment.OSVersion.ToString();
     }
 }
