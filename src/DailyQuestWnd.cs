@@ -166,14 +166,7 @@ public class DailyQuestWnd : BaseWindow
             }
         }
 
-        // Rows made after a claimed one land behind it: move the claimed rows last once all are made.
-        foreach (Transform child in grid.GetChildList())
-        {
-            if (child.Find("LabelDone").gameObject.activeSelf)
-            {
-                child.SetAsLastSibling();
-            }
-        }
+        MoveClaimedLast(grid);
 
         grid.Reposition();
     }
@@ -248,14 +241,7 @@ public class DailyQuestWnd : BaseWindow
             }
         }
 
-        // Rows made after a claimed one land behind it: move the claimed rows last once all are made.
-        foreach (Transform child in grid.GetChildList())
-        {
-            if (child.Find("LabelDone").gameObject.activeSelf)
-            {
-                child.SetAsLastSibling();
-            }
-        }
+        MoveClaimedLast(grid);
 
         grid.Reposition();
     }
@@ -358,6 +344,18 @@ public class DailyQuestWnd : BaseWindow
         else
         {
             NGUITools.SetActive(button.gameObject, false);
+        }
+    }
+
+    // Rows made after a claimed one land behind it: move the claimed rows last once all are made.
+    private void MoveClaimedLast(UIGrid grid)
+    {
+        foreach (Transform child in grid.GetChildList())
+        {
+            if (child.Find("LabelDone").gameObject.activeSelf)
+            {
+                child.SetAsLastSibling();
+            }
         }
     }
 }
