@@ -147,7 +147,7 @@ public class MenuTests : GameTest
         Save(d => d.LastSigninTime = DateTime.Now.AddDays(-1).Ticks);
         Click(Signin + "ButtonClose");
         Click(Menu + "AnchorTopLeft/ButtonSignin");
-        Click(Signin + "Scroll View/ItemGrid/ItemControl(Clone)");
+        Click(Signin + "Scroll View/ItemGrid/ItemControl(Clone)#2");
         Assert.Equal(2, Data.SigninCount);
         Assert.Equal(7, Data.Package.FindItem(3).Num);
     }

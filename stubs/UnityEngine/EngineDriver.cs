@@ -73,13 +73,6 @@ namespace UnityEngine
             go = Find(path);
             if (go == null) return "not found: " + path;
             if (Clickable(go)) return null;
-            // Rows cloned from one template share a name: the path then reaches the first of them that is clickable.
-            Transform parent = go.transform.parent;
-            for (int i = 0; parent != null && i < parent.childCount; i++)
-            {
-                GameObject other = parent.GetChild(i).gameObject;
-                if (other.name == go.name && Clickable(other)) { go = other; return null; }
-            }
             return (go.activeInHierarchy ? "no enabled collider: " : "inactive: ") + path;
         }
 
