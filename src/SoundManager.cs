@@ -16,6 +16,7 @@ public class SoundManager : Singleton<SoundManager>
                 return;
             }
             mAudioSource = MainScript.Instance.gameObject.AddComponent<AudioSource>();
+            mAudioSource.outputAudioMixerGroup = MainScript.Instance.AudioMixers.FindMatchingGroups("Master")[0];
         }
 
         AudioClip clip = Resources.Load<AudioClip>("Sound/" + name);

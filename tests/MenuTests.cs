@@ -81,6 +81,9 @@ public class MenuTests : GameTest
         float pitch;
         Assert.True(MainScript.Instance.AudioMixers.GetFloat("Pitch", out pitch));
         Assert.Equal(0f, pitch);
+        int lines = Debug.Lines.Count;
+        Singleton<SoundManager>.Instance.PlaySound("Money");
+        Assert.Equal(lines, Debug.Lines.Count);
         Assert.Equal(LightShadows.Hard, GameObject.Find("Directional light").GetComponent<Light>().shadows);
         Assert.Equal(1, PlayerPrefs.GetInt("Mute"));
         Assert.Equal(0, PlayerPrefs.GetInt("Save"));
@@ -91,6 +94,8 @@ public class MenuTests : GameTest
         Click(Setup + "ToggleMute");
         MainScript.Instance.AudioMixers.GetFloat("Pitch", out pitch);
         Assert.Equal(1f, pitch);
+        Singleton<SoundManager>.Instance.PlaySound("Money");
+        Assert.Equal("[log] Sound: Money", Debug.Lines[Debug.Lines.Count - 1]);
     }
 
     [Fact]
