@@ -75,6 +75,7 @@ public class Buff {
         // Table times are in milliseconds, so a Time of 5000 becomes 5 s.
         mLeftTime = buffBase.Time * 0.001f;
         mDeltaTime = buffBase.Delta * 0.001f;
+        mCheckTime = 0f;
         // Only a null AttribEffect zeroes these values. With an empty string they are copied, but
         // Apply still exits early because mAttrib is MAX.
         if (buffBase.AttribEffect != null)

@@ -99,8 +99,8 @@ public class CarsWnd : BaseWindow
 			if (prefab == null)
 			{
 				Debug.LogErrorFormat("CarsWnd: 找不到预设体[{0}]", unitBase.Prefab + "_Show");
-				// Yielding only waits a frame. Execution then continues with a null prefab.
-				yield return null;
+				// The slot stays without a model and the rest of the list goes on.
+				continue;
 			}
 
 			GameObject car = NGUITools.AddChild(itemControl.transform.Find("Rotation").gameObject, prefab);

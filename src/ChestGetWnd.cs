@@ -29,8 +29,7 @@ public class ChestGetWnd : BaseWindow
 			UnitBase unitBase = Singleton<UnitBaseManager>.Instance.GetItem(role[0]);
 			if (unitBase == null)
 			{
-				// Logs the whole list rather than the missing ID.
-				Debug.LogErrorFormat("ChestGetWnd: 找不到表格数据UnitBase[{0}]", role);
+				Debug.LogErrorFormat("ChestGetWnd: 找不到表格数据UnitBase[{0}]", role[0]);
 				return;
 			}
 			
@@ -97,16 +96,16 @@ public class ChestGetWnd : BaseWindow
 			UnitBase unitBase = Singleton<UnitBaseManager>.Instance.GetItem(role[i]);
 			if (unitBase == null)
 			{
-				Debug.LogErrorFormat("ChestGetWnd: 找不到表格数据UnitBase[{0}]", role);
-				// Only waits a frame, then continues with the null entry.
-				yield return null;
+				Debug.LogErrorFormat("ChestGetWnd: 找不到表格数据UnitBase[{0}]", role[i]);
+				// The slot stays hidden and the next result is revealed.
+				continue;
 			}
 
 			GameObject prefab = Resources.Load<GameObject>(unitBase.Prefab + "_Show");
 			if (prefab == null)
 			{
 				Debug.LogErrorFormat("ChestGetWnd: 找不到预设体[{0}]", unitBase.Prefab + "_Show");
-				yield return null;
+				continue;
 			}
 			
 			GameObject car = NGUITools.AddChild(view.gameObject, prefab);

@@ -74,9 +74,8 @@ public class FightLoseWnd : BaseWindow
 		NGUITools.SetActive(mButtonReward.gameObject, false);
 		NGUITools.SetActive(mButtonMovie.gameObject, false);
 		NGUITools.SetActive(mLabelMovieTime.gameObject, true);
-		// Duration() makes the gap positive even if AdsTime is later than now, so a clock set
-		// backwards still yields a countdown rather than a negative span.
-		System.TimeSpan ts = System.DateTime.Now.Subtract(Singleton<PlayerDataManager>.Instance.AdsTime).Duration();
+		// A clock set back before AdsTime gives a negative gap, so the countdown grows by that much.
+		System.TimeSpan ts = System.DateTime.Now.Subtract(Singleton<PlayerDataManager>.Instance.AdsTime);
 		// 18000 seconds is five hours, the wait between free rewards; counted from AdsTime, so
 		// 17999 s elapsed leaves 1 s, shown as "00 : 00 : 01".
 		int seconds = (int)(18000 - ts.TotalSeconds);
@@ -245,7 +244,7 @@ public class FightLoseWnd : BaseWindow
 
 		yield return new WaitForFixedUpdate();
 
-		System.TimeSpan ts = System.DateTime.Now.Subtract(Singleton<PlayerDataManager>.Instance.AdsTime).Duration();
+		System.TimeSpan ts = System.DateTime.Now.Subtract(Singleton<PlayerDataManager>.Instance.AdsTime);
 		// Once five hours have passed the free reward is offered; otherwise a reward video if one
 		// is ready, or else the countdown and, when the player has enough gold, the chest.
 		if (ts.TotalSeconds >= 18000) 

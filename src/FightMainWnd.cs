@@ -503,8 +503,6 @@ public class FightMainWnd : BaseWindow
             // Counts are rebuilt from the bag after use so the button shows the new number.
             InitItem();
 
-            // The slider runs over 10 seconds but the label counts from 30, so the two do not
-            // track the same time.
             iTween.ValueTo(sender.gameObject, iTween.Hash(
                 "from", 1,
                 "to", 0,
@@ -514,7 +512,7 @@ public class FightMainWnd : BaseWindow
                     float v = (float)value;
                     sliderCD.value = v;
 
-                    var _v = 30f * v;
+                    var _v = 10f * v;
                     if (_v <= 0f)
                         labelCD.text = string.Empty;
                     else

@@ -156,6 +156,9 @@ public class GuideWnd : BaseWindow
                 child       = mCurrentGuide.Control.Substring(index + 1);
             }
 
+            GameObject parentObject = GameObject.Find(parent);
+            control     = parentObject ? parentObject.transform : null;
+
             //如果子控件不为空
             if (control && !String.IsNullOrEmpty(child))
             {
@@ -178,7 +181,7 @@ public class GuideWnd : BaseWindow
 
         // Lets the target window prepare, for example by scrolling, before the control is looked
         // up.
-        if (!String.IsNullOrEmpty(mCurrentGuide.SendMessage))
+        if (!String.IsNullOrEmpty(mCurrentGuide.SendMessage) && mWindow)
         {
             //发送消息至窗口
             mWindow.SendMessage(mCurrentGuide.SendMessage, mCurrentGuide, SendMessageOptions.DontRequireReceiver);

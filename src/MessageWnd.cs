@@ -117,8 +117,6 @@ public class MessageWnd : BaseWindow
         UIGrid grid                 = transform.GetComponent<UIGrid>("ItemGrid");
         Transform confirm           = transform.Find("ItemGrid/ButtonConfirm");
         Transform cancle            = transform.Find("ItemGrid/ButtonCancel");
-        // OK and CANCLE only hide one button, so a reused box must not expect the other to
-        // reappear.
         switch(style)
         {
             case EMessageStyle.OK_CANCEL:
@@ -130,11 +128,13 @@ public class MessageWnd : BaseWindow
             case EMessageStyle.OK:
             {
                 NGUITools.SetActive(cancle.gameObject, false);
+                NGUITools.SetActive(confirm.gameObject, true);
             }
             break;
             case EMessageStyle.CANCLE:
             {
                 NGUITools.SetActive(confirm.gameObject, false);
+                NGUITools.SetActive(cancle.gameObject, true);
             }
             break;
         }

@@ -120,9 +120,9 @@ public class MoveToPoints : MonoBehaviour
             UnitInfo unit = col.GetComponentInParent<UnitInfo>();
             if (unit != null)
             {
-                // Applies -50 to every unit found, once per collider, so a unit with several
+                // Applies 50 damage to every unit found, once per collider, so a unit with several
                 // colliders takes it repeatedly.
-                unit.Unit.Hurt(-50);
+                unit.Unit.Hurt(50);
             }
         }
 

@@ -41,7 +41,8 @@ public class PackageWnd : BaseWindow
         // 清空
         foreach(Transform tran in mItemGrid.GetChildList())
         {
-            NGUITools.Destroy(tran.gameObject);
+            if(tran != mItemControl.transform)
+                NGUITools.Destroy(tran.gameObject);
         }
 
         // 填充数据

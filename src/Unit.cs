@@ -300,9 +300,8 @@ public abstract class Unit
 			UnitInfo unitInfo = c.GetComponentInParent<UnitInfo>();
 			
 			if (unitInfo != null){
-				// Negative damage through Hurt heals nearby units by 50, including this unit if it
-				// is in range.
-				unitInfo.Unit.Hurt(-50);
+				// The blast hurts nearby units by 50; this unit, already dead, takes none.
+				unitInfo.Unit.Hurt(50);
 			}
 		}
 		

@@ -99,17 +99,18 @@ public class UnitInfo : MonoBehaviour
 				Singleton<UnitManager>.Instance.Add(mUnit);
 			}
 			mUnit.Revive();
+			UpdateUnitName(string.Empty);
 		}
 	}
 	
 	/// <summary>
-	/// Returns the name box to its pool; the reference stays, so it may still point at a recycled
-	/// box.
+	/// Returns the name box to its pool and drops the reference; the next spawn takes a new box.
 	/// </summary>
 	public void OnDespawned()
 	{
 		if (mUnit != null && mUnitNameBox != null){
 			Singleton<UnitNameBoxPoolManager>.Instance.Recycle(mUnitNameBox);
+			mUnitNameBox = null;
 		}
 	}
 	

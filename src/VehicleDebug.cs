@@ -23,6 +23,7 @@ public class VehicleDebug : MonoBehaviour
         mVehicleParent = GetComponent<VehicleParent>();
         hitTime = collisionTimeGap;
         groundTime = groundTimeGap;
+        mphTime = mphTimeGap;
     }
 
     void FixedUpdate()

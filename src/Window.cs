@@ -134,11 +134,11 @@ public class Window<T> where T : BaseWindow
         mInstance.OnWindowClose();
 
         mInstance   = null;
-        if (OnClose != null)
-            OnClose();
-        // Cleared after the call, so a callback that opens this window again with a new handler
-        // loses it.
+        // Cleared before the call, so a callback that opens this window again keeps its new handler.
+        Action handler = OnClose;
         OnClose     = null;
+        if (handler != null)
+            handler();
     }
 
     //显示窗口

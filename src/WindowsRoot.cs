@@ -15,6 +15,7 @@ public class WindowsRoot : MonoBehaviour
         // Both roots are looked up by name and must exist in the first scene.
         UI  = GameObject.Find("UI");
         HUD = GameObject.Find("HUD");
+        Instance = this;
 
         //场景切换时 不删除 此对象
         DontDestroyOnLoad(this);

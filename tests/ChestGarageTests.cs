@@ -52,6 +52,7 @@ public class ChestGarageTests : GameTest
     [Fact]
     public void TenDrawsTakeGemsAndRevealTenCarsOneByOneTheLastNeverGreen()
     {
+        Without("Car_5_Show.view");
         Open("ButtonChest");
         Singleton<PlayerDataManager>.Instance.AddGem(100);
         int total = Counts().Sum();
@@ -64,6 +65,9 @@ public class ChestGarageTests : GameTest
         Assert.False(Shown(Get + "ItemGridName/9"));
         Wait(5f);
         Assert.DoesNotContain(UIHelper.GetQualityColor(1), Text(Get + "ItemGridName/9"));
+        // A result whose show model is missing stays blank, and the reveals after it go on.
+        Assert.False(Shown(Get + "ItemGridName/4"));
+        Assert.True(Shown(Get + "ItemGridName/9"));
     }
 
     [Fact]
@@ -102,6 +106,7 @@ public class ChestGarageTests : GameTest
     [Fact]
     public void GarageCountsOwnedGreysTheRestAndCentringShowsStartOrTheWayToTheChest()
     {
+        Without("Car_5_Show.view");  // its slot stays empty; the list, count and centring still come up
         Open("ButtonGarage");
         Assert.Equal("1/6", Text(Cars + "Sort/AnchorBottomLeft/LabelCount"));
         Assert.Equal(new Color(45f / 255, 45f / 255, 45f / 255), EngineDriver.Find(Slots + "4/Rotation").GetComponentInChildren<MeshRenderer>().materials[0].color);

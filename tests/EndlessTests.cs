@@ -114,6 +114,14 @@ public class EndlessTests : GameTest
         Assert.Equal(Localization.Get("干的漂亮!老大很欣赏你!"), Text(Fight + "AnchorTop/LabelText"));
         Assert.Equal((30000 + level.Money + level.QuestMoney).ToString(), Text(Fight + "AnchorTopLeft/ButtonGold/LabelGold"));
         Assert.Equal(level.Fraction.ToString(), Text(Fight + "AnchorTopRight/LabelFraction"));
+
+        // A tanker met on the road blows up: the crash and 50 more to the car.
+        LocalPlayer car = Singleton<UnitManager>.Instance.LocalPlayer;
+        car.AddHP(-100);
+        int hp = car.GetCurrentHP();
+        GameObject.Find("Tanker").transform.position = car.Transform.position + car.Transform.rotation * Vector3.forward * 8f;
+        for (int f = 0; f < 60 && car.GetCurrentHP() == hp; f++) EngineDriver.Frame();
+        Assert.InRange(car.GetCurrentHP(), hp - 149, hp - 70);
     }
 
     [Fact]
@@ -181,6 +189,16 @@ public class EndlessTests : GameTest
         Assert.False(Shown(Lose + "AnchorCenter/ButtonMovie"));
         Assert.StartsWith("04 : 59 : 5", Text(Lose + "AnchorCenter/LabelMovieTime"));
         Assert.True(Shown(Lose + "AnchorCenter/ButtonChest"));
+
+        // With the clock set back six hours, the last reward lies ahead: the wait grows by that much.
+        Click(Lose + "AnchorBottom/ButtonRank");
+        Wait(1);
+        Save(d => d.AdsTime = DateTime.Now.AddHours(6).Ticks);
+        Click(Fight + "AnchorBottomBotton/ButtonFire");
+        AndroidActivity.ReadyAds.Clear();
+        GetCaught();
+        Assert.False(Shown(Lose + "AnchorCenter/ButtonReward"));
+        Assert.StartsWith("10 : 59 : 5", Text(Lose + "AnchorCenter/LabelMovieTime"));
         Click(Lose + "AnchorBottom/ButtonContinue");
         Wait(1);
         Assert.True(Shown(Menu + "AnchorBottomRight/ButtonEndless"));

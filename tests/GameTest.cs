@@ -90,11 +90,25 @@ public abstract class GameTest : IDisposable
         return go != null && go.activeInHierarchy;
     }
 
+    /// <summary>Runs on a copy of the resources that lacks one file, as a build missing that asset.</summary>
+    protected void Without(string file)
+    {
+        string from = Path.Combine(AppContext.BaseDirectory, "Resources"), dir = Path.Combine(SaveDir, "Resources");
+        foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories).Where(f => Path.GetFileName(f) != file))
+        {
+            string to = Path.Combine(dir, Path.GetRelativePath(from, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(f, to);
+        }
+        Environment.SetEnvironmentVariable("GAME_RESOURCES", dir);
+    }
+
     protected static PlayerData Data { get { return Singleton<PlayerDataManager>.Instance.Data; } }
 
     public void Dispose()
     {
         EngineDriver.Reset();
+        Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
         try { Directory.Delete(SaveDir, true); } catch (IOException) { }
     }
 }

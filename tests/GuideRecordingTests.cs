@@ -63,6 +63,11 @@ public class GuideRecordingTests : GameTest
         Assert.False(Shown("GuideWnd(Clone)"));
         Assert.Contains(Debug.Lines, l => l.Contains("Can not find control in guide"));
         Assert.Equal(new[] { 1 }, Data.Guide);
+
+        // A control path that starts at a window's name is found from that object.
+        Save(d => d.Guide.Clear());
+        LaunchWithStep1(row => row.Control = "InGameMainWnd(Clone)/AnchorBottomRight/ButtonQuest");
+        Assert.True(Shown(Guide + "ButtonQuest(Clone)"));
     }
 
     /// <summary>A player past quest 12 opens the recording window from the endless HUD.</summary>
