@@ -1,5 +1,5 @@
 using UnityEngine;
-using LitJsonMi;
+using LitJson;
 
 public class XiaoMiCBMessage : MonoBehaviour
 {
