@@ -76,9 +76,9 @@ public class FightLoseWnd : BaseWindow
 		NGUITools.SetActive(mLabelMovieTime.gameObject, true);
 		// A clock set back before AdsTime gives a negative gap, so the countdown grows by that much.
 		System.TimeSpan ts = System.DateTime.Now.Subtract(Singleton<PlayerDataManager>.Instance.AdsTime);
-		// 18000 seconds is five hours, the wait between free rewards; counted from AdsTime, so
+		// ConstAdsTime (five hours) is the wait between free rewards; counted from AdsTime, so
 		// 17999 s elapsed leaves 1 s, shown as "00 : 00 : 01".
-		int seconds = (int)(18000 - ts.TotalSeconds);
+		int seconds = (int)(PlayerDataManager.ConstAdsTime - ts.TotalSeconds);
 		mLabelMovieTime.text = string.Format("{0:D2} : {1:D2} : {2:D2}",seconds/3600,(seconds/60)%60,seconds%60);
 	}
 
@@ -247,7 +247,7 @@ public class FightLoseWnd : BaseWindow
 		System.TimeSpan ts = System.DateTime.Now.Subtract(Singleton<PlayerDataManager>.Instance.AdsTime);
 		// Once five hours have passed the free reward is offered; otherwise a reward video if one
 		// is ready, or else the countdown and, when the player has enough gold, the chest.
-		if (ts.TotalSeconds >= 18000) 
+		if (ts.TotalSeconds >= PlayerDataManager.ConstAdsTime) 
 		{
 			NGUITools.SetActive(mButtonReward.gameObject, true);
 		}
@@ -263,7 +263,7 @@ public class FightLoseWnd : BaseWindow
 				Debug.LogError("viedo can not play");
 				NGUITools.SetActive(mLabelMovieTime.gameObject, true);
 
-				int seconds = (int)(18000 - ts.TotalSeconds);
+				int seconds = (int)(PlayerDataManager.ConstAdsTime - ts.TotalSeconds);
 
 				// The chest button shows only when current gold covers the ChestOne price.
 				NGUITools.SetActive(mButtonChest.gameObject,Singleton<PlayerDataManager>.Instance.Data.Gold >= Singleton<SettingManager>.Instance.GetAllItem()[0].ChestOne );
@@ -316,7 +316,7 @@ public class FightLoseWnd : BaseWindow
 	void OnClickButtonContinue(GameObject sender)
 	{
 		Window<FightLoseWnd>.Close();
-		LoadingHelper.LoadScene(2000);
+		LoadingHelper.LoadScene(ESceneType.LOBBY);
 	}
 
 	public void ShowRewardedAd()
@@ -334,7 +334,7 @@ public class FightLoseWnd : BaseWindow
 		{
 			// Schedules a local notification for when the next free reward is due, five hours
 			// away.
-			XiaoMiGameSDK.displayNt (Localization.Get("像素玩命速递"), Localization.Get("可以免费领取奖励啦!"), "1", 18000);
+			XiaoMiGameSDK.displayNt (Localization.Get("像素玩命速递"), Localization.Get("可以免费领取奖励啦!"), "1", PlayerDataManager.ConstAdsTime);
 			// Normal speed is restored while the reward window is open, and the callback sets 0.2
 			// again once this window is shown once more.
 			Time.timeScale = 1.0f;
@@ -373,24 +373,24 @@ public class FightLoseWnd : BaseWindow
 		LoadingHelper.LoadScene(5000);
 	}
 
-	static EndlessLevel.StartEventHandler dx;
+	static EndlessLevel.StartEventHandler mAgainEndlessHandler;
 	void OnClickButtonAgainEndless(GameObject sender)
 	{
 		Window<FightLoseWnd>.Close();
 		// The handler is built once and kept in a static field, so repeat replays reuse the same
 		// delegate rather than making a new one each time.
-		if(dx==null){
-			dx = new EndlessLevel.StartEventHandler(delegate { 
+		if(mAgainEndlessHandler==null){
+			mAgainEndlessHandler = new EndlessLevel.StartEventHandler(delegate { 
 				Window<FightMainWnd>.Open();
 			});
 		}
-		EndlessLevel.StartHandler = dx;
-		LoadingHelper.LoadScene(2000);
+		EndlessLevel.StartHandler = mAgainEndlessHandler;
+		LoadingHelper.LoadScene(ESceneType.LOBBY);
 	}
 
 	void OnClickButtonChest(GameObject sender)
 	{
 		Window<FightLoseWnd>.Close();
-		LoadingHelper.LoadScene(3000);
+		LoadingHelper.LoadScene((int)EScene.SHOP);
 	}
 }

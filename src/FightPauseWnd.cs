@@ -22,6 +22,6 @@ public class FightPauseWnd : BaseWindow
         // timeScale goes back to 1 before the scene load so the next scene does not start frozen.
         Time.timeScale = 1f;
 
-        LoadingHelper.LoadScene(2000);
+        LoadingHelper.LoadScene(ESceneType.LOBBY);
     }
 }

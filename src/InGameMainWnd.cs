@@ -218,13 +218,12 @@ public class InGameMainWnd : BaseWindow
 
     private void OnClickButtonGarage(GameObject sender)
     {
-        // Scene IDs: 4000 is used for the garage and 3000 for the chest.
-        LoadingHelper.LoadScene(4000);
+        LoadingHelper.LoadScene(ESceneType.GARAGE);
     }
 
     private void OnClickButtonChest(GameObject sender)
     {
-        LoadingHelper.LoadScene(3000);
+        LoadingHelper.LoadScene((int)EScene.SHOP);
     }
 
     private void OnClickButtonQuest(GameObject sender)

@@ -63,13 +63,12 @@ public class LookAt : MonoBehaviour
         }
         else
         {
-            float x = (level.Target.position).x - mTrans.position.x;
-            float y = (level.Target.position).z - mTrans.position.z;
+            float x = level.Target.position.x - mTrans.position.x;
+            float y = level.Target.position.z - mTrans.position.z;
 
             mDir = Mathf.Atan2(x, y);
         }
-        // 57.29578 converts radians to degrees, e.g. 1.5708 rad gives 90 degrees.
-        Quaternion qua = Quaternion.Euler(new Vector3(0f, mDir * 57.29578f, 0f));
+        Quaternion qua = Quaternion.Euler(new Vector3(0f, mDir * Mathf.Rad2Deg, 0f));
         // Slerps only the yaw, closing roughly 4 times deltaTime of the gap each step for a smooth
         // turn.
         mTrans.rotation = Quaternion.Slerp(Quaternion.Euler(new Vector3(0f, mTrans.eulerAngles.y, 0f)), qua, Time.deltaTime * 4f);

@@ -84,7 +84,7 @@ public class MainScript : MonoBehaviour {
         // Player data is loaded before the first scene load starts.
         Singleton<PlayerDataManager>.Instance.OnPlayerData();
 
-        LoadingHelper.LoadScene(2000);
+        LoadingHelper.LoadScene(ESceneType.LOBBY);
 
         Debug.LogError("RoadAndroidTag--ADMOB 2");
         XiaoMiGameSDK.showAds(3, 1);

@@ -56,25 +56,25 @@ public class QuestLevel : GameLevel {
             switch (mCurrentQuest.Type)
             {
                 case 1:
-                    Window<FightMainWnd>.Instance.UpdateDesc(1, mLevelTime, mCurrentQuest.Target);
+                    Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.TIMEOUT, mLevelTime, mCurrentQuest.Target);
                     break;
                 case 2:
-                    Window<FightMainWnd>.Instance.UpdateDesc(2, PoliceCar, mCurrentQuest.Target);
+                    Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.KILL_UNIT_POLICE, PoliceCar, mCurrentQuest.Target);
                     break;
                 case 3:
-                    Window<FightMainWnd>.Instance.UpdateDesc(3, SceneItem, mCurrentQuest.Target);
+                    Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.PICK_ITEM, SceneItem, mCurrentQuest.Target);
                     break;
                 case 4:
-                    Window<FightMainWnd>.Instance.UpdateDesc(4, SceneGold, mCurrentQuest.Target);
+                    Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.PICK_GOLD, SceneGold, mCurrentQuest.Target);
                     break;
                 case 19:
-                    Window<FightMainWnd>.Instance.UpdateDesc(5, SceneTree, mCurrentQuest.Target);
+                    Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.KILL_TREE, SceneTree, mCurrentQuest.Target);
                     break;
                 case 20:
-                    Window<FightMainWnd>.Instance.UpdateDesc(6, WaterCar, mCurrentQuest.Target);
+                    Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.KILL_POLICE_IN_WATER, WaterCar, mCurrentQuest.Target);
                     break;
                 case 21:
-                    Window<FightMainWnd>.Instance.UpdateDesc(7, SceneGoods, mCurrentQuest.Target);
+                    Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.DELIVER_COUNT, SceneGoods, mCurrentQuest.Target);
                     break;
             }
         }
@@ -223,7 +223,7 @@ public class QuestLevel : GameLevel {
             }
             if (Window<FightMainWnd>.Exist)
             {
-                Window<FightMainWnd>.Instance.UpdateDesc(1, mLevelTime, mCurrentQuest.Target);
+                Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.TIMEOUT, mLevelTime, mCurrentQuest.Target);
             }
         }
     }
@@ -242,7 +242,7 @@ public class QuestLevel : GameLevel {
             }
             if (Window<FightMainWnd>.Exist)
             {
-                Window<FightMainWnd>.Instance.UpdateDesc(4, SceneGold, mCurrentQuest.Target);
+                Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.PICK_GOLD, SceneGold, mCurrentQuest.Target);
             }
         }
     }
@@ -261,7 +261,7 @@ public class QuestLevel : GameLevel {
             }
             if (Window<FightMainWnd>.Exist)
             {
-                Window<FightMainWnd>.Instance.UpdateDesc(2, PoliceCar, mCurrentQuest.Target);
+                Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.KILL_UNIT_POLICE, PoliceCar, mCurrentQuest.Target);
             }
         }
     }
@@ -280,7 +280,7 @@ public class QuestLevel : GameLevel {
             }
             if (Window<FightMainWnd>.Exist)
             {
-                Window<FightMainWnd>.Instance.UpdateDesc(3, SceneItem, mCurrentQuest.Target);
+                Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.PICK_ITEM, SceneItem, mCurrentQuest.Target);
             }
         }
     }
@@ -299,7 +299,7 @@ public class QuestLevel : GameLevel {
             }
             if (Window<FightMainWnd>.Exist)
             {
-                Window<FightMainWnd>.Instance.UpdateDesc(5, SceneTree, mCurrentQuest.Target);
+                Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.KILL_TREE, SceneTree, mCurrentQuest.Target);
             }
         }
     }
@@ -318,7 +318,7 @@ public class QuestLevel : GameLevel {
             }
             if (Window<FightMainWnd>.Exist)
             {
-                Window<FightMainWnd>.Instance.UpdateDesc(6, WaterCar, mCurrentQuest.Target);
+                Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.KILL_POLICE_IN_WATER, WaterCar, mCurrentQuest.Target);
             }
         }
     }
@@ -337,7 +337,7 @@ public class QuestLevel : GameLevel {
             }
             if (Window<FightMainWnd>.Exist)
             {
-                Window<FightMainWnd>.Instance.UpdateDesc(7, SceneGoods, mCurrentQuest.Target);
+                Window<FightMainWnd>.Instance.UpdateDesc((int)EQuestEvent.DELIVER_COUNT, SceneGoods, mCurrentQuest.Target);
             }
         }
     }

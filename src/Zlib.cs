@@ -8,9 +8,8 @@ public static class Zlib
 	public static byte[] Compress(byte[] data)
 	{
 		MemoryStream memoryStream = new MemoryStream();
-		// Level 9 is maximum compression. The output carries the zlib header that DeCompress
-		// expects.
-		Deflater compressor = new Deflater(9);
+		// The output carries the zlib header that DeCompress expects.
+		Deflater compressor = new Deflater(Deflater.BEST_COMPRESSION);
 		using (DeflaterOutputStream zipoutstream = new DeflaterOutputStream(memoryStream,compressor))
 		{
 			// Keeps memoryStream open when the deflate stream is disposed.
@@ -26,12 +25,12 @@ public static class Zlib
 	{
 		MemoryStream memoryStream = new MemoryStream ();
 		byte[] buff = new byte[4096];
-		using (InflaterInputStream m = new InflaterInputStream (new MemoryStream (data)))
+		using (InflaterInputStream inflater = new InflaterInputStream (new MemoryStream (data)))
 		{
 			while (true) 
 			{
 				// Read returns 0 only at the end of the stream.
-				int len = m.Read (buff, 0, buff.Length);
+				int len = inflater.Read (buff, 0, buff.Length);
 				if ( len == 0 )
 					break;
 				memoryStream.Write (buff, 0, len);
