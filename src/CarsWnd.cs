@@ -34,26 +34,26 @@ public class CarsWnd : BaseWindow
 
 	private void Awake()
 	{
-		mLabelName = base.transform.GetComponent<UILabel>("Sort/AnchorTop/LabelName");
-		mLabelCount = base.transform.GetComponent<UILabel>("Sort/AnchorBottomLeft/LabelCount");
-		mLabelLv = base.transform.GetComponent<UILabel>("Sort/AnchorBottom/LabelLv");
-		mLabelSkill = base.transform.GetComponent<UILabel>("Sort/AnchorBottom/LabelSkill");
-		mLabelDesc = base.transform.GetComponent<UILabel>("Sort/AnchorTopLeft/LabelDesc");
-		mSpriteLvUp = base.transform.GetComponent<UISprite>("Sort/AnchorBottom/LabelLv/SpriteUp");
-		mSpriteSkillUp = base.transform.GetComponent<UISprite>("Sort/AnchorBottom/LabelSkill/SpriteUp");
-		mSpriteQuality = base.transform.GetComponent<UISprite>("SpriteQuality");
-		mUICenterOnChild = base.transform.GetComponent<UICenterOnChild>("SoftClip/ItemGrid");
-		mAnchorLeft = base.transform.Find("Sort/AnchorLeft");
-		mAnchorRight = base.transform.Find("Sort/AnchorRight");
-		mAnchorBottom = base.transform.Find("Sort/AnchorBottom");
-		mAnchorTopLeft = base.transform.Find("Sort/AnchorTopLeft");
-		mAnchorBottomButton = base.transform.Find("Sort/AnchorBottomButton");
-		mButtonBack = base.transform.Find("Sort/AnchorBottomRight/ButtonBack");
-		mButtonStart = base.transform.Find("Sort/AnchorBottomRight/ButtonStart");
-		mButtonMain = base.transform.Find("Sort/AnchorBottomRight/ButtonMain");
-		mSliderHP = base.transform.GetComponent<UISlider>("Sort/AnchorTopLeft/LabelHP/SliderHP");
-		mSliderSpeed = base.transform.GetComponent<UISlider>("Sort/AnchorTopLeft/LabelSpeed/SliderSpeed");
-		mSliderSteer = base.transform.GetComponent<UISlider>("Sort/AnchorTopLeft/LabelSteer/SliderSteer");
+		mLabelName = transform.GetComponent<UILabel>("Sort/AnchorTop/LabelName");
+		mLabelCount = transform.GetComponent<UILabel>("Sort/AnchorBottomLeft/LabelCount");
+		mLabelLv = transform.GetComponent<UILabel>("Sort/AnchorBottom/LabelLv");
+		mLabelSkill = transform.GetComponent<UILabel>("Sort/AnchorBottom/LabelSkill");
+		mLabelDesc = transform.GetComponent<UILabel>("Sort/AnchorTopLeft/LabelDesc");
+		mSpriteLvUp = transform.GetComponent<UISprite>("Sort/AnchorBottom/LabelLv/SpriteUp");
+		mSpriteSkillUp = transform.GetComponent<UISprite>("Sort/AnchorBottom/LabelSkill/SpriteUp");
+		mSpriteQuality = transform.GetComponent<UISprite>("SpriteQuality");
+		mUICenterOnChild = transform.GetComponent<UICenterOnChild>("SoftClip/ItemGrid");
+		mAnchorLeft = transform.Find("Sort/AnchorLeft");
+		mAnchorRight = transform.Find("Sort/AnchorRight");
+		mAnchorBottom = transform.Find("Sort/AnchorBottom");
+		mAnchorTopLeft = transform.Find("Sort/AnchorTopLeft");
+		mAnchorBottomButton = transform.Find("Sort/AnchorBottomButton");
+		mButtonBack = transform.Find("Sort/AnchorBottomRight/ButtonBack");
+		mButtonStart = transform.Find("Sort/AnchorBottomRight/ButtonStart");
+		mButtonMain = transform.Find("Sort/AnchorBottomRight/ButtonMain");
+		mSliderHP = transform.GetComponent<UISlider>("Sort/AnchorTopLeft/LabelHP/SliderHP");
+		mSliderSpeed = transform.GetComponent<UISlider>("Sort/AnchorTopLeft/LabelSpeed/SliderSpeed");
+		mSliderSteer = transform.GetComponent<UISlider>("Sort/AnchorTopLeft/LabelSteer/SliderSteer");
 
 		StartCoroutine(Init());
 	}
@@ -371,7 +371,7 @@ public class CarsWnd : BaseWindow
 			}
 
 			//刷新升级界面显示
-			OnClickButtonUp(base.gameObject);
+			OnClickButtonUp(gameObject);
 		}
 		else
 		{
@@ -403,7 +403,7 @@ public class CarsWnd : BaseWindow
 			}
 
 			//刷新升级界面显示
-			OnClickButtonUp(base.gameObject);
+			OnClickButtonUp(gameObject);
 		}
 		else
 		{
@@ -435,19 +435,17 @@ public class CarsWnd : BaseWindow
 			return;
 		}
 		
-		// Despite the names, these flags are true when the vehicle is NOT yet at max, and the text
-		// checks below negate them.
-		bool isLvMax = (Singleton<PlayerLevelUpManager>.Instance.GetItem(myUnit.Level + 1) != null);
-		bool isSkillLvMax = (myUnit.SkillLv < 20);
+		bool canLevelUp = (Singleton<PlayerLevelUpManager>.Instance.GetItem(myUnit.Level + 1) != null);
+		bool canSkillLevelUp = (myUnit.SkillLv < 20);
 
-		mLabelLv.text = string.Format(Localization.Get("等级: Lv.{0}"), !isLvMax ? "[FF0000]满级[-]" : myUnit.Level.ToString());
-		mLabelSkill.text = string.Format(Localization.Get("技能: Lv.{0}"), !isSkillLvMax ? "[FF0000]满级[-]" : myUnit.SkillLv.ToString());
+		mLabelLv.text = string.Format(Localization.Get("等级: Lv.{0}"), !canLevelUp ? "[FF0000]满级[-]" : myUnit.Level.ToString());
+		mLabelSkill.text = string.Format(Localization.Get("技能: Lv.{0}"), !canSkillLevelUp ? "[FF0000]满级[-]" : myUnit.SkillLv.ToString());
 
 		UnitBase unitBase = Singleton<UnitBaseManager>.Instance.GetItem(id);
 
 		// The level arrow shows only when a next level exists and gold covers the cost from the
 		// current level's row.
-		if (isLvMax && unitBase != null && Singleton<PlayerDataManager>.Instance.Data.Gold >= UIHelper.GetLevelUpGold(Singleton<PlayerLevelUpManager>.Instance.GetItem(myUnit.Level), unitBase.Quality))
+		if (canLevelUp && unitBase != null && Singleton<PlayerDataManager>.Instance.Data.Gold >= UIHelper.GetLevelUpGold(Singleton<PlayerLevelUpManager>.Instance.GetItem(myUnit.Level), unitBase.Quality))
 		{
 			NGUITools.SetActive(mSpriteLvUp.gameObject, true);
 		}
@@ -457,7 +455,7 @@ public class CarsWnd : BaseWindow
 		}
 
 		// The skill arrow shows only below level 20 with enough duplicates.
-		if (isSkillLvMax && myUnit.Num >= Singleton<SkillLevelUpManager>.Instance.GetItem(myUnit.SkillLv).Num)
+		if (canSkillLevelUp && myUnit.Num >= Singleton<SkillLevelUpManager>.Instance.GetItem(myUnit.SkillLv).Num)
 		{
 			NGUITools.SetActive(mSpriteSkillUp.gameObject, true);
 		}

@@ -117,7 +117,7 @@ public class DailyQuestWnd : BaseWindow
             DailyTypeItemData itemTypeData = dailyTypeData.List.Find(x => x.Type == itemBase.Type);
             DailyQuestItemData itemQuestData = dailyQuestData.List.Find(x => x.ID == itemBase.ID);
 
-            UILabel name = clone.transform.GetComponent<UILabel>("LabelName");
+            UILabel labelName = clone.transform.GetComponent<UILabel>("LabelName");
             UILabel count = clone.transform.GetComponent<UILabel>("LabelCount");
 
             Transform buttonReceive = clone.transform.Find("ButtonReceiveDailyQuest");
@@ -131,7 +131,7 @@ public class DailyQuestWnd : BaseWindow
 
             int finishBaseCount = itemTypeData != null ? itemTypeData.Count : 0;
 
-            name.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(itemBase.Type).Desc), itemBase.Target);
+            labelName.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(itemBase.Type).Desc), itemBase.Target);
             count.text = string.Format("{0}/{1}", finishBaseCount, itemBase.Target);
 
             if (itemQuestData != null && itemQuestData.Receive == 1)
@@ -201,7 +201,7 @@ public class DailyQuestWnd : BaseWindow
             DailyTypeItemData itemTypeData = dailyTypeData.List.Find(x => x.Type == achieveBase.Type);
             DailyQuestItemData itemQuestData = achievementData.List.Find(x => x.ID == achieveBase.Id);
 
-            UILabel name = clone.transform.GetComponent<UILabel>("LabelName");
+            UILabel labelName = clone.transform.GetComponent<UILabel>("LabelName");
             UILabel count = clone.transform.GetComponent<UILabel>("LabelCount");
 
             Transform buttonReceive = clone.transform.Find("ButtonReceiveAchievement");
@@ -213,7 +213,7 @@ public class DailyQuestWnd : BaseWindow
 
             int finishBaseCount = itemTypeData != null ? itemTypeData.Count : 0;
 
-            name.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(achieveBase.Type).Desc), achieveBase.Target);
+            labelName.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(achieveBase.Type).Desc), achieveBase.Target);
             count.text = string.Format("{0}/{1}", finishBaseCount, achieveBase.Target);
 
             if (itemQuestData != null && itemQuestData.Receive == 1)

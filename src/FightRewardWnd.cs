@@ -5,7 +5,7 @@ public class FightRewardWnd : BaseWindow
     public override void OnClickClose(GameObject sender)
     {
         // Closing is ignored for the first 3 seconds, so an early tap cannot skip the reward.
-        if (mClose)
+        if (mCanClose)
         {
             Window<FightRewardWnd>.Close();
         }
@@ -25,10 +25,10 @@ public class FightRewardWnd : BaseWindow
     
     void DelayClose()
     {
-        mClose = true;
+        mCanClose = true;
     }
     
     private UILabel mLabelGold;
 
-    private bool mClose = false;
+    private bool mCanClose = false;
 }

@@ -4,7 +4,7 @@ public class FightSetupWnd : BaseWindow
 {
     UIToggle mToggleMute;
     UIToggle mToggleSave;
-    private float mCurrentTiem;
+    private float mSavedTimeScale;
     public override void OnClickClose(GameObject sender)
     {
         Window<FightSetupWnd>.Close();
@@ -18,13 +18,13 @@ public class FightSetupWnd : BaseWindow
 
         // Only a stored value of 1 counts as on; a missing key reads as 0, so the toggle starts
         // off.
-        mToggleMute.value = PlayerPrefs.GetInt("Mute") == 1 ? true : false;
-        mToggleSave.value = PlayerPrefs.GetInt("Save") == 1 ? true : false;
+        mToggleMute.value = PlayerPrefs.GetInt("Mute") == 1;
+        mToggleSave.value = PlayerPrefs.GetInt("Save") == 1;
     }
     void OnEnable()
     {
         // Saved before pausing so closing the window puts the earlier speed back.
-        mCurrentTiem = Time.timeScale;
+        mSavedTimeScale = Time.timeScale;
         //显示的时候暂停战斗
         Time.timeScale = 0;
     }
@@ -33,7 +33,7 @@ public class FightSetupWnd : BaseWindow
     {
         // Restores the time scale saved in OnEnable, so the fight resumes at its previous speed
         // only when the window is destroyed.
-        Time.timeScale = mCurrentTiem;
+        Time.timeScale = mSavedTimeScale;
     }
 
     void OnClickToggleMute(GameObject sender)

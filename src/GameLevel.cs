@@ -265,19 +265,18 @@ public class GameLevel : BaseLevel {
             yield break;
         }
 
-        GameObject prefab = Instantiate(Resources.Load<GameObject>(unitBase.Prefab)) as GameObject;
-        UnitInfo unitInfo = prefab.GetComponent<UnitInfo>();
+        GameObject unitObject = Instantiate(Resources.Load<GameObject>(unitBase.Prefab)) as GameObject;
+        UnitInfo unitInfo = unitObject.GetComponent<UnitInfo>();
         if (unitInfo == null) {
             yield break;
         }
 
-        var pV3 = localPlayer.Transform.position;
-        float v3x = pV3.x - respawn.x;
-        float v3z = localPlayer.Transform.position.z - respawn.z;
+        float dx = localPlayer.Transform.position.x - respawn.x;
+        float dz = localPlayer.Transform.position.z - respawn.z;
 
         // Atan2(x, z) gives the yaw from the spawn point toward the player, so the unit faces the
         // player.
-        float dir = Mathf.Atan2(v3x, v3z);
+        float dir = Mathf.Atan2(dx, dz);
 
         unitInfo.transform.position = new Vector3(respawn.x, 0f, respawn.z);
         unitInfo.transform.eulerAngles = new Vector3(0f, dir * Mathf.Rad2Deg, 0f);
@@ -434,12 +433,12 @@ public class GameLevel : BaseLevel {
 
     private void CreateToPoint(Int2 xz) {
         if (ProceduralWorld.Instance != null) {
-            ProceduralWorld.ProceduralTile sample = ProceduralWorld.Instance.TilesExise(xz);
-            if (sample == null || sample.prefab == null) {
+            ProceduralWorld.ProceduralTile tile = ProceduralWorld.Instance.TilesExise(xz);
+            if (tile == null || tile.prefab == null) {
                 return;
             }
 
-            ProceduralTilesInfo info = sample.prefab.GetComponent<ProceduralTilesInfo>();
+            ProceduralTilesInfo info = tile.prefab.GetComponent<ProceduralTilesInfo>();
             if (info == null) {
                 return;
             }
@@ -458,18 +457,18 @@ public class GameLevel : BaseLevel {
         // Without tile data the spawn is 20 to 30 units from the player on one random axis;
         // Random.Range with ints excludes the upper bound, so -20 to -30 yields -21 to -30.
         if (ProceduralWorld.Instance == null || ProceduralWorld.Instance.CurrentTilesInfo == null) {
-            int xx = Random.Range(0, 4);
-            Vector3 temp = Vector3.zero;
-            if (xx == 0) {
-                temp = new Vector3(Random.Range(20, 30), 0, 0);
-            } else if (xx == 1) {
-                temp = new Vector3(Random.Range(-20, -30), 0, 0);
-            } else if (xx == 2) {
-                temp = new Vector3(0, 0, Random.Range(20, 30));
-            } else if (xx == 3) {
-                temp = new Vector3(0, 0, Random.Range(-20, -30));
+            int side = Random.Range(0, 4);
+            Vector3 offset = Vector3.zero;
+            if (side == 0) {
+                offset = new Vector3(Random.Range(20, 30), 0, 0);
+            } else if (side == 1) {
+                offset = new Vector3(Random.Range(-20, -30), 0, 0);
+            } else if (side == 2) {
+                offset = new Vector3(0, 0, Random.Range(20, 30));
+            } else if (side == 3) {
+                offset = new Vector3(0, 0, Random.Range(-20, -30));
             }
-            dest = localPlayer.Transform.position + temp;
+            dest = localPlayer.Transform.position + offset;
         } else {
             var points = new System.Collections.Generic.List<Transform>();
             for (int i = 0; i < ProceduralWorld.Instance.CurrentTilesInfo.RespawnPoint.Length; i++) {

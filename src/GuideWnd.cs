@@ -274,11 +274,11 @@ public class GuideWnd : BaseWindow
         }
 
         //新增转发组件
-        UIForwardEvents buttonMessage   = mCloneControl.AddComponent<UIForwardEvents>();
-        buttonMessage.target            = this.gameObject;
-        buttonMessage.onClick           = true;
-        buttonMessage.onDrag            = true;
-        buttonMessage.onPress           = true;
+        UIForwardEvents forwardEvents   = mCloneControl.AddComponent<UIForwardEvents>();
+        forwardEvents.target            = this.gameObject;
+        forwardEvents.onClick           = true;
+        forwardEvents.onDrag            = true;
+        forwardEvents.onPress           = true;
 
         UIButton uiButton               = mCloneControl.GetComponent<UIButton>();
         if (uiButton && uiButton.isEnabled == false)

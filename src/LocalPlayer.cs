@@ -38,9 +38,9 @@ public class LocalPlayer : Player
 		return true;
 	}
 	
-	public override void AddHP (int damage)
+	public override void AddHP (int value)
 	{
-		base.AddHP (damage);
+		base.AddHP (value);
 		
 		if (Window<FightMainWnd>.Exist){
 			Window<FightMainWnd>.Instance.BindHP(GetCurrentHP(), GetMaxHP());

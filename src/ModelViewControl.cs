@@ -15,8 +15,8 @@ public class ModelViewControl : MonoBehaviour
         }
 
         // Runs every frame, inactive children included, since the draw call's queue can change.
-        Renderer[] All = transform.GetComponentsInChildren<Renderer>(true);
-        foreach(Renderer r in All)
+        Renderer[] renderers = transform.GetComponentsInChildren<Renderer>(true);
+        foreach(Renderer r in renderers)
         {
             // Reading .material creates a per-renderer material instance.
             r.material.renderQueue = wight.drawCall.renderQueue+1;

@@ -57,9 +57,9 @@ public class Monster : Unit
 	/// A positive value heals and a negative value damages. HP is clamped to max, and reaching zero
 	/// kills the unit and counts one police car.
 	/// </summary>
-	public override void AddHP (int damage)
+	public override void AddHP (int value)
 	{
-		int curHp = damage + mCurHP;
+		int curHp = value + mCurHP;
 		if (curHp >= GetMaxHP()){
 			curHp = GetMaxHP();
 		}
@@ -76,7 +76,7 @@ public class Monster : Unit
 			mCurHP = curHp;
 		}
 		
-		base.AddHP (damage);
+		base.AddHP (value);
 	}
 	
 	/// <summary>

@@ -78,9 +78,9 @@ public class MoveToPoints : MonoBehaviour
         mRigidbody.MovePosition(transform.position + dir.normalized * Speed * Time.fixedDeltaTime);
     }
 
-    private void OnCollisionEnter(Collision collider)
+    private void OnCollisionEnter(Collision collision)
     {
-        if (!collider.transform.CompareTag("Player"))
+        if (!collision.transform.CompareTag("Player"))
         {
             return;
         }
@@ -96,14 +96,14 @@ public class MoveToPoints : MonoBehaviour
             return;
         }
 
-        UnitInfo unitInfo = collider.transform.GetComponentInParent<UnitInfo>();
+        UnitInfo unitInfo = collision.transform.GetComponentInParent<UnitInfo>();
         if (unitInfo == null)
         {
             return;
         }
 
-        Transform obj = PoolPrefabHelper.SpawnPrefab("Fx_Fire_Bomb", transform.position);
-        PoolPrefabHelper.DespawnPrefab(obj, 3f);
+        Transform bombFx = PoolPrefabHelper.SpawnPrefab("Fx_Fire_Bomb", transform.position);
+        PoolPrefabHelper.DespawnPrefab(bombFx, 3f);
 
         Vector3 position = transform.position;
         // Layer mask 4096 is bit 12, so only colliders on layer 12 are hit within 5 units.

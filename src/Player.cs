@@ -78,9 +78,9 @@ public class Player : Unit
 	/// <summary>
 	/// Same clamp and death rule as Monster, but without any kill tally.
 	/// </summary>
-	public override void AddHP (int damage)
+	public override void AddHP (int value)
 	{
-		int curHp = damage + mCurHP;
+		int curHp = value + mCurHP;
 		if (curHp >= GetMaxHP()){
 			curHp = GetMaxHP();
 		}
@@ -92,7 +92,7 @@ public class Player : Unit
 			mCurHP = curHp;
 		}
 		
-		base.AddHP (damage);
+		base.AddHP (value);
 	}
 
 	public override void Revive()

@@ -53,7 +53,7 @@ public class QuestWnd : BaseWindow
         Task[] tasks = Singleton<TaskManager>.Instance.GetAllItem();
         for(int i = 0; i < tasks.Length; i++)
         {
-            Task quests = tasks[i];
+            Task quest = tasks[i];
             GameObject go = NGUITools.AddChild(mItemGrid.gameObject, mItemControl.gameObject);
             NGUITools.SetActive(go, true);
 
@@ -64,24 +64,24 @@ public class QuestWnd : BaseWindow
             Transform done = go.transform.Find("SpriteDone");
             NGUITools.SetActive(item.gameObject, false);
 
-            labelName.text = string.Format(Localization.Get("任务{0}"), quests.Id);
-            labelTarget.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(quests.Type).Desc), quests.Target);
+            labelName.text = string.Format(Localization.Get("任务{0}"), quest.Id);
+            labelTarget.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(quest.Type).Desc), quest.Target);
             // 是否完成
-            NGUITools.SetActive(done.gameObject, Singleton<PlayerDataManager>.Instance.Data.Quest.Contains(quests.Id));
+            NGUITools.SetActive(done.gameObject, Singleton<PlayerDataManager>.Instance.Data.Quest.Contains(quest.Id));
 
             // 奖励
-            RewardBase rewardBase = Singleton<RewardBaseManager>.Instance.GetItem(quests.RewardId);
+            RewardBase rewardBase = Singleton<RewardBaseManager>.Instance.GetItem(quest.RewardId);
             // A missing reward row is logged and the quest row is still shown without rewards.
             if(rewardBase == null)
             {
-                Debug.LogErrorFormat("找不到表格数据RewardBase QuestID[{0}] RewardBaseID[{1}]", quests.Id, quests.RewardId);
+                Debug.LogErrorFormat("找不到表格数据RewardBase QuestID[{0}] RewardBaseID[{1}]", quest.Id, quest.RewardId);
             }
             else
             {
                 UIHelper.AddRewardItems(rewardBase, itemGrid, item, false);
             }
 
-            if(mCurrentQuest != null && mCurrentQuest.Id == quests.Id)
+            if(mCurrentQuest != null && mCurrentQuest.Id == quest.Id)
             {
                 currentSpring = go.transform;
             }

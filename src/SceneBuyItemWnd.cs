@@ -39,14 +39,14 @@ public class SceneBuyItemWnd : BaseWindow
         
         // Shows exactly one of the gem and video buttons; with no ad ready a new one is requested
         // for the next prompt.
-        var flag = XiaoMiGameSDK.AdmobCanPlay();
-        if (!flag)
+        var canPlayAd = XiaoMiGameSDK.AdmobCanPlay();
+        if (!canPlayAd)
         {
             XiaoMiGameSDK.AdmobRequest(1);
         }
 
-        NGUITools.SetActive(mButtonConfirm.gameObject, !flag);
-        NGUITools.SetActive(mButtonMovie.gameObject, flag);
+        NGUITools.SetActive(mButtonConfirm.gameObject, !canPlayAd);
+        NGUITools.SetActive(mButtonMovie.gameObject, canPlayAd);
 
         mItemGrid.Reposition();
     }
@@ -69,8 +69,7 @@ public class SceneBuyItemWnd : BaseWindow
         labelTitle.text = Localization.Get("数量不足");
 
         var labelContent = transform.GetComponent<UILabel>("LabelContent");
-        var flag = XiaoMiGameSDK.AdmobCanPlay();
-        if (flag)
+        if (XiaoMiGameSDK.AdmobCanPlay())
         {
             labelContent.text = Localization.Get("观看视频可免费获得此道具");
         }

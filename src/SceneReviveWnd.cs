@@ -28,14 +28,14 @@ public class SceneReviveWnd : BaseWindow
         mButtonConfirm = transform.Find("ItemGrid/ButtonConfirm");
         mButtonMovie = transform.Find("ItemGrid/ButtonMovie");
 
-        var flag = XiaoMiGameSDK.AdmobCanPlay();
-        if (!flag)
+        var canPlayAd = XiaoMiGameSDK.AdmobCanPlay();
+        if (!canPlayAd)
         {
             XiaoMiGameSDK.AdmobRequest(1);
         }
 
-        NGUITools.SetActive(mButtonConfirm.gameObject, !flag);
-        NGUITools.SetActive(mButtonMovie.gameObject, flag);
+        NGUITools.SetActive(mButtonConfirm.gameObject, !canPlayAd);
+        NGUITools.SetActive(mButtonMovie.gameObject, canPlayAd);
 
         mItemGrid.Reposition();
     }
@@ -57,8 +57,7 @@ public class SceneReviveWnd : BaseWindow
         labelTitle.text = string.Format(Localization.Get("任务模式复活({0}/{1})"), mReliveBase.Id - 1, Singleton<ReliveManager>.Instance.GetAllItem().Length);
 
         var labelContent = transform.GetComponent<UILabel>("LabelContent");
-        var flag = XiaoMiGameSDK.AdmobCanPlay();
-        if (flag)
+        if (XiaoMiGameSDK.AdmobCanPlay())
         {
             labelContent.text = Localization.Get("观看视频可免费复活");
         }

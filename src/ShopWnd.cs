@@ -175,32 +175,32 @@ public class ShopWnd : BaseWindow
 		Pay[] payList = Singleton<PayManager>.Instance.GetAllItem ();
 		foreach(var item in payList)
 		{
-			SystemLanguage Language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage),item.Languange);
+			SystemLanguage payLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage),item.Languange);
 			SystemLanguage cur = (SystemLanguage)Enum.Parse(typeof(SystemLanguage),PlayerPrefs.GetString("Language"));
 			switch (cur)
 			{
 			case SystemLanguage.ChineseSimplified:
-				if(Language!= SystemLanguage.ChineseSimplified)
+				if(payLanguage!= SystemLanguage.ChineseSimplified)
 					continue;
 				break;
 			case SystemLanguage.English:
-				if(Language!= SystemLanguage.English)
+				if(payLanguage!= SystemLanguage.English)
 					continue;
 				break;
 			case SystemLanguage.Spanish:
-				if(Language!= SystemLanguage.Spanish)
+				if(payLanguage!= SystemLanguage.Spanish)
 					continue;
 				break;
 			case SystemLanguage.ChineseTraditional:
-				if(Language!= SystemLanguage.English)
+				if(payLanguage!= SystemLanguage.English)
 					continue;
 				break;
 			case SystemLanguage.Japanese:
-				if(Language!= SystemLanguage.Japanese)
+				if(payLanguage!= SystemLanguage.Japanese)
 					continue;
 				break;
 			case SystemLanguage.Korean:
-				if(Language!= SystemLanguage.Korean)
+				if(payLanguage!= SystemLanguage.Korean)
 					continue;
 				break;
 			}

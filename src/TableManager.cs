@@ -33,9 +33,9 @@ public abstract class TableManager<T, U> : Singleton<U>
 
 		// The last byte is the XOR key and is left untouched; every byte before it is XORed with
 		// it.
-		var hash = bytes[bytes.Length - 1];
+		var xorKey = bytes[bytes.Length - 1];
 		for(int i = 0; i < bytes.Length - 1; ++i) {
-			bytes[i] ^= hash;
+			bytes[i] ^= xorKey;
 		}
 
 		bytes = Zlib.DeCompress(bytes);
