@@ -77,11 +77,11 @@ public class ChestGetWnd : BaseWindow
 
 	private void Awake()
 	{
-		mLabelName = base.transform.GetComponent<UILabel>("LabelName");
-		mView = base.transform.Find("View");
-		mItemGridName = base.transform.Find("ItemGridName");
-		mItemGridView = base.transform.Find("ItemGridView");
-		mSpriteQuality = base.transform.GetComponent<UISprite>("SpriteQuality");
+		mLabelName = transform.GetComponent<UILabel>("LabelName");
+		mView = transform.Find("View");
+		mItemGridName = transform.Find("ItemGridName");
+		mItemGridView = transform.Find("ItemGridView");
+		mSpriteQuality = transform.GetComponent<UISprite>("SpriteQuality");
 	}
 
 	/// <summary>

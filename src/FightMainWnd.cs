@@ -48,8 +48,7 @@ public class FightMainWnd : BaseWindow
 
         // Every tweener on the label is restarted from its start each time, so a repeated message
         // animates again.
-        var list = mLabelText.GetComponents<UITweener>();
-        foreach (var tweener in list)
+        foreach (var tweener in mLabelText.GetComponents<UITweener>())
         {
             tweener.ResetToBeginning();
             tweener.PlayForward();
@@ -282,7 +281,7 @@ public class FightMainWnd : BaseWindow
     /// </summary>
     void SetFire(bool state)
     {
-        if ((state) && GameLevel.Instance != null)
+        if (state && GameLevel.Instance != null)
         {
             // Uses mPlayer, so calling with true before the local player is found throws.
             mPlayer.Rigidbody.drag = 0f;
@@ -430,11 +429,11 @@ public class FightMainWnd : BaseWindow
                 float v = (float)value;
                 sliderCD.value = v;
 
-                var _v = cd * v;
-                if (_v <= 0f)
+                var remaining = cd * v;
+                if (remaining <= 0f)
                     labelCD.text = string.Empty;
                 else
-                    labelCD.text = _v.ToString("0");
+                    labelCD.text = remaining.ToString("0");
             }),
             "oncomplete", new Action<System.Object>((value) =>
             {
@@ -512,11 +511,11 @@ public class FightMainWnd : BaseWindow
                     float v = (float)value;
                     sliderCD.value = v;
 
-                    var _v = 10f * v;
-                    if (_v <= 0f)
+                    var remaining = 10f * v;
+                    if (remaining <= 0f)
                         labelCD.text = string.Empty;
                     else
-                        labelCD.text = _v.ToString("0");
+                        labelCD.text = remaining.ToString("0");
                 })
                 ));
         }

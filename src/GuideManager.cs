@@ -102,7 +102,7 @@ public class GuideManager : Singleton<GuideManager> {
                     if (go)
                     {
                         mCurrentGuide = item;
-                        StartGuide(go.gameObject);
+                        StartGuide(go);
                         return true;
                     }
                 }

@@ -30,7 +30,7 @@ public class LanguageWnd : BaseWindow
 
         // Enum.Parse throws if the "Language" pref is missing or is not a SystemLanguage name. A
         // language with no toggle here leaves every toggle unset.
-        var language = (SystemLanguage)(int)Enum.Parse(typeof(SystemLanguage), PlayerPrefs.GetString("Language"));
+        var language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), PlayerPrefs.GetString("Language"));
         switch(language)
         {
             case SystemLanguage.ChineseSimplified:

@@ -37,8 +37,7 @@ public class Package {
     /// </summary>
     public Item FindItem(int id)
     {
-        Item item = List.Find(x => x.ID == id);
-        return item;
+        return List.Find(x => x.ID == id);
     }
     /// <summary>
     /// 添加物品
